@@ -96,9 +96,8 @@ public class Balance : MonoBehaviour
 		else if (cases[5])
 		{
 			balance[side[1]].Find("Balance").GetComponent<SpriteRenderer>().sprite = balanceEqu;
-			// The Y is read from balance[1] even for the side balance; this assumes both prefabs
-			// place their Lightest pan at the same height.
-			float lighestsY = balance[1].Find("Balance/Lightest").position.y;
+			// The side balance's heaviest pan is levelled with its own lightest pan.
+			float lighestsY = balance[side[1]].Find("Balance/Lightest").position.y;
 			Vector3 heaviestPos = balance[side[1]].Find("Balance/Heaviest").position;
 			heaviestPos.y = lighestsY;
 			balance[side[1]].Find("Balance/Heaviest").position = heaviestPos;

@@ -93,9 +93,9 @@ public class Distance : MonoBehaviour
                 this.choice = this.choices.Find("Choice_" + Random.Range(1, 4));
             dummy = Random.Range(this.dist - 210, this.dist + 210);
             dummyStr = (dummy + string.Empty);
-            // A decoy is redrawn only if it equals the previous text written, so the second decoy
-            // can still equal the answer or, rarely, the first decoy.
-            while ((dummyStr == ansStr) || (dummy >= 1000 || dummy <= 0))
+            // A decoy is redrawn if it equals the answer or the previous text written, so no two
+            // choices show the same number.
+            while ((dummyStr == ansStr) || (dummy == this.dist) || (dummy >= 1000 || dummy <= 0))
             {
                 dummy = Random.Range(this.dist - 210, this.dist + 210);
                 dummyStr = (dummy + string.Empty);
