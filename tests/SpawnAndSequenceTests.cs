@@ -290,7 +290,10 @@ public class SpawnAndSequenceTests
 
 		Assert.True(Engine.Tap(Dock(shapes[1].color)));
 		Assert.Equal(12, Score());
-		Assert.Equal(Color.magenta, shapes[1].color + new Color(0, 0, 0, 1 - shapes[1].color.a));
+		Color fading = shapes[1].color;
+		Assert.True(fading.a < 1);
+		fading.a = 1;
+		Assert.Equal(Color.magenta, fading);
 		Assert.True(Engine.Tap(Dock(shapes[0].color)));
 		Assert.Equal(22, Score());
 		Assert.True(Engine.RunUntil(() => shapes[0] == null && shapes[1] == null, 0.5f));
