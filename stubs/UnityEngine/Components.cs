@@ -22,7 +22,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter }
 
 	public class TextMesh : Component
 	{
@@ -51,14 +51,8 @@ namespace UnityEngine
 		public bool isTrigger;
 	}
 	public class BoxCollider2D : Collider2D { }
-	public class CircleCollider2D : Collider2D { }
-	public class PolygonCollider2D : Collider2D { }
 
-	public struct RaycastHit2D
-	{
-		public Collider2D collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-	}
+	public struct RaycastHit2D { }
 
 	/// <summary>Keeps velocities and forces as set; no physics step moves the body.</summary>
 	public class Rigidbody2D : Component
@@ -66,9 +60,9 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float angularVelocity;
 		public float gravityScale = 1;
-		public float mass = 1;
 
-		public void AddForce(Vector2 force) { velocity = velocity + force / mass; }
+		/// <summary>Adds the force to the velocity, as on a body of mass 1.</summary>
+		public void AddForce(Vector2 force) { velocity = velocity + force; }
 	}
 
 	/// <summary>Records what it is asked to play; isPlaying lasts the clip's length of game time.</summary>
@@ -77,16 +71,13 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool mute;
 		public float pitch = 1;
-		public float volume = 1;
-		public bool loop;
 		public List<AudioClip> oneShots = new List<AudioClip>();
 		internal override void OnCloned() { oneShots = new List<AudioClip>(); }
 		float playEnd = -1;
 
-		public bool isPlaying { get { return playEnd >= 0 && (loop || Time.time < playEnd); } }
+		public bool isPlaying { get { return playEnd >= 0 && Time.time < playEnd; } }
 		public void Play() { playEnd = Time.time + (clip == null ? 0 : clip.length); }
 		public void Pause() { playEnd = -1; }
-		public void Stop() { playEnd = -1; }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
 	}

@@ -48,12 +48,12 @@ namespace UnityEngine
 			objects.Clear(); built.Clear(); routines.Clear(); destroyQueue.Clear(); sceneBuilders.Clear();
 			pendingLevel = null; pendingRequests.Clear(); Levels.Clear(); Log.Clear(); Errors.Clear();
 			building = false;
-			Time.now = Time.unscaledNow = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
+			Time.now = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 			Random.source = new System.Random(seed);
 			PlayerPrefs.values.Clear();
 			Application.loadedLevelName = string.Empty; Application.quit = false; Application.runInBackground = false;
 			Application.openedURLs.Clear();
-			Screen.orientation = ScreenOrientation.Unknown; Screen.sleepTimeout = SleepTimeout.SystemSetting;
+			Screen.orientation = ScreenOrientation.Unknown; Screen.sleepTimeout = -2;
 			Handheld.vibrations = 0;
 			TouchScreenKeyboard.last = null;
 			AdsManager.Instance = new AdsManager();
@@ -144,9 +144,6 @@ namespace UnityEngine
 		internal static void Deactivate(GameObject root)
 		{
 			var tree = Tree(root).ToList();
-			foreach (GameObject go in tree)
-				foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().Where(m => m.awoken && m.enabled).ToList())
-					SendMessage(mb, "OnDisable");
 			routines.RemoveAll(r => tree.Contains(r.owner.gameObject));
 		}
 
@@ -203,7 +200,6 @@ namespace UnityEngine
 			var requests = pendingRequests.Where(w => !w.isDone).Select(w => w.task).ToArray();
 			pendingRequests.Clear();
 			if (requests.Length > 0) Task.WaitAll(requests, TimeSpan.FromSeconds(15));
-			Time.unscaledNow += FrameStep;
 			Time.now += FrameStep * Time.timeScale;
 			List<MonoBehaviour> live = Live();
 			foreach (MonoBehaviour mb in live.Where(m => !m.started)) { mb.started = true; SendMessage(mb, "Start"); }

@@ -169,8 +169,8 @@ namespace UnityEngine
 			{
 				if (enabledFlag == value) return;
 				enabledFlag = value;
-				if (this is MonoBehaviour mb && gameObject.activeInHierarchy && mb.awoken)
-					Engine.SendMessage(mb, value ? "OnEnable" : "OnDisable");
+				if (value && this is MonoBehaviour mb && gameObject.activeInHierarchy && mb.awoken)
+					Engine.SendMessage(mb, "OnEnable");
 			}
 		}
 	}
@@ -223,11 +223,6 @@ namespace UnityEngine
 		{
 			get { return parentT == null ? localEulerAngles : parentT.eulerAngles + localEulerAngles; }
 			set { localEulerAngles = parentT == null ? value : value - parentT.eulerAngles; }
-		}
-		public Quaternion rotation
-		{
-			get { return Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
-			set { eulerAngles = value.eulerAngles; }
 		}
 
 		/// <summary>A descendant by path ("A/B"), active or not.</summary>

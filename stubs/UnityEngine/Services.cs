@@ -26,7 +26,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static double now, unscaledNow;
+		internal static double now;
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get { return (float)now; } }
@@ -57,18 +57,13 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft }
 
 	public static class Screen
 	{
 		public static ScreenOrientation orientation = ScreenOrientation.Unknown;
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		/// <summary>-1: the screen never sleeps; -2: the system's setting.</summary>
+		public static int sleepTimeout = -2;
 	}
 
 	public static class Handheld
@@ -127,7 +122,7 @@ namespace UnityEngine
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 	}
 
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum TouchScreenKeyboardType { Default }
 
 	/// <summary>The on-screen keyboard: the host types into the last one opened and closes it.</summary>
 	public class TouchScreenKeyboard
@@ -135,12 +130,10 @@ namespace UnityEngine
 		public static TouchScreenKeyboard last;
 		public string text;
 		public bool done;
-		public readonly TouchScreenKeyboardType type;
 
-		TouchScreenKeyboard(string text, TouchScreenKeyboardType type) { this.text = text; this.type = type; }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{
-			return last = new TouchScreenKeyboard(text, keyboardType);
+			return last = new TouchScreenKeyboard { text = text };
 		}
 	}
 }
