@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Scenes;
+
+public class MultiTapGamesTests
+{
+	static readonly float[] T = { 1, 2 };
+	static readonly Sprite N = Sprite("normal"), U = Sprite("unknown");
+	static readonly string[] Colours = { "Red", "Blue", "Orange", "Green" };
+	static Sprite[] S(int n) { return Enumerable.Range(0, n).Select(i => Sprite("s" + i)).ToArray(); }
+	static SpriteRenderer R(Component c) { return c.GetComponent<SpriteRenderer>(); }
+	static SpriteRenderer R(string path) { return Get<SpriteRenderer>(path); }
+	static bool Free() { return !Find("PlayingBlocker").collider.enabled; }
+	static int Docked() { return Sound().oneShots.Count(c => c.name == "dock"); }
+
+	/// <summary>Tappable objects of a game that show a picture.</summary>
+	static IEnumerable<GameObject> Live<T>()
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(T)).Select(c => ((Component)c).gameObject).Where(g => g.collider2D.enabled && R(g.transform).sprite != null);
+	}
+
+	static void Choices<T>(string name, params int[] counts) where T : MonoBehaviour
+	{
+		GameObject choices = Obj(name);
+		choices.Add<Animator>();
+		Obj("Choices_BG", choices);
+		foreach (int n in counts)
+		{
+			GameObject row = Obj("Choices_" + n, choices);
+			for (int i = 1; i <= n; i++)
+			{
+				GameObject c = Button("Choice_" + i, row);
+				c.Add<T>();
+				Obj("BG", c).Add<SpriteRenderer>();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Plays a round right, 1.4 s a tap (checking score, dock sounds, rating and the next round),
+	/// then a round with a wrong tap (after one right tap where partial says so), then a round right.
+	/// </summary>
+	static void Play(Func<bool> ready, Func<GameObject> right, Func<GameObject> wrong, string rating, bool perTap, Func<bool> partial = null)
+	{
+		void Round()
+		{
+			int score = Score(), docked = Docked(), n = 0;
+			for (; Show("Correct") == 0; n++)
+			{
+				Assert.True(n < 9);
+				Engine.RunSeconds(1.4f);
+				Assert.True(Engine.Tap(right()));
+				Engine.RunFrames(5);
+			}
+			Assert.False(Free());
+			Assert.Equal(score + (perTap ? 10 * n : 10), Score());
+			Assert.Equal(docked + (perTap ? 0 : n), Docked());
+			Engine.RunSeconds(0.4f);
+			Assert.Equal(rating, Rating());
+			Assert.True(Engine.RunUntil(ready, 15));
+			Assert.Equal(0, Show("Correct"));
+		}
+		Assert.True(Engine.RunUntil(ready, 15));
+		Round();
+		Assert.True(Levels().transform.Find("Time").renderer.enabled);
+		if (partial != null && partial())
+		{
+			Assert.True(Engine.Tap(right()));
+			Engine.RunFrames(5);
+		}
+		int s = Score();
+		Assert.True(Engine.Tap(wrong()));
+		Assert.Equal(s - 8, Score());
+		Assert.False(Free());
+		Engine.RunSeconds(0.5f);
+		Assert.Equal(1, Show("Incorrect"));
+		Assert.Equal(1, Handheld.vibrations);
+		Assert.True(Engine.RunUntil(ready, 15));
+		Assert.Equal(0, Show("Incorrect"));
+		Round();
+		NoErrors();
+	}
+
+	// MissingTile: the tiles seen while the row is shown, less those left after, are missing.
+	static List<Sprite> seen = new List<Sprite>();
+	static Sprite[] Row()
+	{
+		return Enumerable.Range(1, 6).SelectMany(n => Enumerable.Range(1, n).Select(i => R("Docks_" + n + "/Dock_" + i).sprite)).Where(s => s != null).ToArray();
+	}
+	static bool MtReady()
+	{
+		if (Show("Docks") == 1) seen = Row().ToList();
+		return Free() && Show("MissingTile_Choices") == 1;
+	}
+	static Sprite[] Missing() { return seen.Except(Row()).ToArray(); }
+	static GameObject MtChoice(bool right) { return Live<MissingTile_Choice>().First(c => Missing().Contains(R(c.transform).sprite) == right); }
+
+	[Fact]
+	public void MissingTile_removed_tiles_are_picked_from_the_choices()
+	{
+		OpenLevel("MissingTile", () =>
+		{
+			Obj("Subject", Obj("Subject_Eng")).Add<TextMesh>();
+			Obj("MissingTile").Add<MissingTile>(m => { m.sprites = S(12); m.answerDegreesTime = T.ToArray(); });
+			GameObject docks = Obj("Docks");
+			docks.Add<Animator>();
+			Obj("Factory", docks);
+			GameObject rows = Obj("Docks", docks);
+			for (int n = 1; n <= 6; n++)
+			{
+				GameObject row = Obj("Docks_" + n, rows);
+				for (int i = 1; i <= n; i++) Obj("Dock_" + i, row).Add<SpriteRenderer>();
+			}
+			Choices<MissingTile_Choice>("MissingTile_Choices", 3, 4, 5, 6);
+		}, seed: 4);
+		Assert.True(Engine.RunUntil(MtReady, 12));
+		Assert.InRange(seen.Count, 2, 6);
+		Sprite[] left = Row(), missing = Missing(), shown = Live<MissingTile_Choice>().Select(c => R(c.transform).sprite).ToArray();
+		Assert.InRange(left.Length, Math.Min(2, seen.Count - 1), seen.Count - 1);
+		Assert.Subset(seen.ToHashSet(), left.ToHashSet());
+		Assert.Subset(shown.ToHashSet(), missing.ToHashSet());
+		Assert.InRange(shown.Length, missing.Length + 2, 6);
+		Assert.Equal(missing.Length, shown.Intersect(seen).Count());
+		Assert.Equal("Find the missing tile", Get<TextMesh>("Subject_Eng/Subject").text);
+		Play(MtReady, () => MtChoice(true), () => MtChoice(false), "Slow", true, () => Missing().Length > 1);
+	}
+
+	// Mosaic: the slot showing the unknown mark wants the piece shown above it.
+	static Sprite Wanted()
+	{
+		foreach (int r in new[] { 2, 4 })
+			for (int i = 1; i <= r; i++)
+			{
+				string slot = "Docks" + r + "/Docks_" + r + "_" + i;
+				Sprite mark = R("pDocks/" + slot).sprite, piece = R("Docks/" + slot).sprite;
+				if (mark == U) return piece;
+				if (mark != null) Assert.Equal(piece, mark);
+			}
+		return null;
+	}
+	static GameObject MoChoice(bool right) { return Live<Mosaic_Choice>().First(c => (R(c.transform).sprite == Wanted()) == right); }
+
+	[Fact]
+	public void Mosaic_pieces_are_picked_in_order()
+	{
+		OpenLevel("Mosaic", () =>
+		{
+			Obj("Mosaic").Add<Mosaic>(m => { m.sprites1 = S(6); m.sprites2 = S(6); m.unknown = U; m.answerDegreesTime = T.ToArray(); });
+			GameObject docks = Obj("Docks");
+			docks.Add<Animator>();
+			foreach (string name in new[] { "Docks", "pDocks" })
+			{
+				GameObject set = Obj(name, docks);
+				foreach (int r in new[] { 2, 4 })
+				{
+					GameObject row = Obj("Docks" + r, set);
+					Obj("Docks" + r + "_BG", row).Add<SpriteRenderer>();
+					for (int i = 1; i <= r; i++) Obj("Docks_" + r + "_" + i, row).Add<SpriteRenderer>();
+				}
+			}
+			Choices<Mosaic_Choice>("Mosaic_Choices", 2, 4);
+		}, seed: 2);
+		Func<bool> ready = () => Free() && Show("Mosaic_Choices") == 1;
+		Assert.True(Engine.RunUntil(ready, 4));
+		int pieces = Live<Mosaic_Choice>().Count();
+		Assert.Contains(pieces, new[] { 2, 4 });
+		Assert.Equal(U, R("pDocks/Docks" + pieces + "/Docks_" + pieces + "_1").sprite);
+		Assert.Equal(Live<Mosaic_Choice>().Select(c => R(c.transform).sprite).OrderBy(s => s.GetHashCode()),
+			Enumerable.Range(1, pieces).Select(i => R("Docks/Docks" + pieces + "/Docks_" + pieces + "_" + i).sprite).OrderBy(s => s.GetHashCode()));
+		Play(ready, () => MoChoice(true), () => MoChoice(false), "Slow", true, () => true);
+	}
+
+	/// <summary>Fading1: watches the shown pictures 5 s; their choices, the farthest turn first.</summary>
+	static GameObject[] Ranked()
+	{
+		var docks = UnityEngine.Object.FindObjectsOfType(typeof(Fading1_Dock)).Cast<Component>().Select(c => c.transform)
+			.Where(d => d.parent.parent.GetComponent<Animator>().GetInteger("Show") == 1).ToList();
+		var last = docks.ToDictionary(d => d, d => d.position.x);
+		var peak = docks.ToDictionary(d => d, d => float.MinValue);
+		var rising = docks.ToDictionary(d => d, d => false);
+		for (int f = 0; f < 250; f++)
+		{
+			Engine.Frame();
+			foreach (Transform d in docks)
+			{
+				float x = d.position.x;
+				if (rising[d] && x < last[d]) peak[d] = last[d];
+				rising[d] = x > last[d];
+				last[d] = x;
+			}
+		}
+		Assert.Equal(docks.Count, peak.Values.Distinct().Count());
+		return docks.OrderByDescending(d => peak[d]).Select(d => d.parent.parent.Find("Choice").gameObject).ToArray();
+	}
+
+	[Fact]
+	public void Fading1_the_picture_that_goes_farthest_is_the_answer()
+	{
+		OpenLevel("Fading1", () =>
+		{
+			var layouts = new Transform[3];
+			for (int r = 2; r <= 4; r++)
+			{
+				layouts[r - 2] = Obj("Docks" + r).transform;
+				for (int i = 1; i <= r; i++)
+				{
+					GameObject dock = Obj("Dock_" + r + "_" + i, layouts[r - 2].gameObject);
+					dock.Add<Animator>();
+					Obj("Dock", Obj("Sprites", dock)).Add<Fading1_Dock>(d => { d.enabled = false; d.borders = new float[] { 0, 8 }; }).gameObject.Add<SpriteRenderer>();
+					GameObject choice = Button("Choice", dock);
+					choice.Add<Fading1_Choice>();
+					Obj("BG", choice).Add<SpriteRenderer>();
+				}
+			}
+			Obj("Fading1").Add<Fading1>(f => { f.docks = layouts; f.sprites = S(6); f.answerDegreesTime = new float[] { 13, 26 }; });
+		});
+		Assert.True(Engine.RunUntil(Free, 6));
+		GameObject[] shown = Ranked();
+		Assert.InRange(shown.Length, 2, 4);
+		Assert.Equal(shown.Length, shown.Select(c => R(c.transform).sprite).Distinct().Count());
+		Play(Free, () => Ranked()[0], () => Ranked().Last(), "Quick", true);
+	}
+
+	// Ascending: the shown groups, smallest first.
+	static GameObject[][] Groups()
+	{
+		return Colours.Select(c => GameObject.FindGameObjectsWithTag(c + "Dock").Where(d => R(d.transform).enabled).ToArray())
+			.Where(g => g.Length > 0).OrderBy(g => g.Length).ToArray();
+	}
+
+	[Fact]
+	public void Ascending_groups_are_cleared_from_the_smallest_up()
+	{
+		OpenLevel("Ascending", () =>
+		{
+			Obj("Ascending").Add<Ascending>(a => a.answerDegreesTime = T);
+			foreach (string c in Colours)
+			{
+				GameObject group = Obj(c);
+				for (int i = 1; i <= 13; i++)
+				{
+					GameObject dock = Button(c + "_" + i, group);
+					dock.tag = c + "Dock";
+					R(dock.transform).enabled = dock.collider2D.enabled = false;
+					dock.Add<Ascending_Dock>();
+				}
+			}
+		});
+		Func<bool> ready = () => Free() && Groups().Length > 0;
+		Assert.True(Engine.RunUntil(ready, 2));
+		int[] counts = Groups().Select(g => g.Length).ToArray();
+		Assert.Equal(4, counts.Length);
+		Assert.All(counts.Zip(counts.Prepend(1)), p => Assert.InRange(p.First - p.Second, 1, 3));
+		GameObject[][] groups = Groups();
+		Assert.True(Engine.Tap(groups[0][0]));
+		Assert.Equal(groups.Skip(1), Groups());
+		Assert.Equal(1, Docked());
+		Play(ready, () => Groups()[0][0], () => Groups().Last()[0], "VerySlow", false, () => true);
+	}
+}
