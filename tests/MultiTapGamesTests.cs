@@ -260,4 +260,84 @@ public class MultiTapGamesTests
 		Assert.Equal(1, Docked());
 		Play(ready, () => Groups()[0][0], () => Groups().Last()[0], "VerySlow", false, () => true);
 	}
+
+	// MathArithProgress: the number under the highlight plus the step shown is the next.
+	static TextMesh[] Nums() { return UnityEngine.Object.FindObjectsOfType(typeof(MathArithProg_Dock)).Cast<Component>().Select(c => c.GetComponent<TextMesh>()).ToArray(); }
+	static string Next()
+	{
+		TextMesh at = Nums().Single(t => t.transform.root.position == Find("DockBG_Eff").transform.position);
+		Assert.Equal("clicked", R(at.transform.root).sprite.name);
+		return int.Parse(at.text) + int.Parse(Get<TextMesh>("Subject").text.Split(' ').Last()) + "";
+	}
+
+	[Fact]
+	public void MathArithProgress_the_path_is_tapped_number_by_number()
+	{
+		OpenLevel("MathArithProgress", () =>
+		{
+			Obj("Subject", Obj("Subject_Eng")).Add<TextMesh>();
+			Obj("DockBG_Eff");
+			var docks = new Transform[9];
+			for (int i = 8; i >= 0; i--)
+			{
+				GameObject tile = Obj("Dock");
+				tile.Add<SpriteRenderer>();
+				tile.transform.position = new Vector3(i % 3 * 2, i / 3 * 2);
+				docks[i] = Button("DockTxt_" + (i + 1), tile).Add<TextMesh>().transform;
+				docks[i].gameObject.Add<MathArithProg_Dock>();
+			}
+			Obj("MathArithProgress").Add<MathArithProgress>(m => { m.docks = docks; m.clicked = Sprite("clicked"); m.normal = N; m.wrong = U; m.answerDegreesTime = T.ToArray(); });
+		});
+		Assert.True(Engine.RunUntil(Free, 3));
+		Assert.Matches("^Calculate the route [+-][1-9]$", Get<TextMesh>("Subject").text);
+		Assert.All(Nums(), t => Assert.InRange(int.Parse(t.text), 1, 99));
+		Assert.Single(Nums(), t => !t.collider2D.enabled);
+		Play(Free, () => Nums().First(t => t.text == Next()).gameObject, () => Nums().First(t => t.collider2D.enabled && t.text != Next()).gameObject, "Slow", false);
+	}
+
+	// Memory1: the last display before the path hides, followed from the start tile arrow by arrow.
+	static Dictionary<Transform, string> snap;
+	static List<Transform> path;
+	static string Dir(Vector3 d) { return d.magnitude != 2 ? "" : d.y > 1 ? "up" : d.y < -1 ? "down" : d.x > 1 ? "right" : "left"; }
+	static bool MemReady()
+	{
+		var lit = UnityEngine.Object.FindObjectsOfType(typeof(Memory1_Dock)).Cast<Component>().Select(c => c.transform)
+			.Where(t => R(t).sprite != N).ToDictionary(t => t, t => R(t).sprite.name);
+		if (!Free())
+		{
+			if (lit.Count > 1) snap = lit;
+			return false;
+		}
+		path = new List<Transform> { snap.Keys.Single(t => snap[t] == "start") };
+		for (Transform t = path[0]; (t = snap.Keys.FirstOrDefault(n => Dir(n.position - t.position) == snap[n])) != null;) path.Add(t);
+		Assert.Equal(snap.Count, path.Count);
+		return true;
+	}
+
+	[Fact]
+	public void Memory1_the_path_shown_is_tapped_in_order()
+	{
+		OpenLevel("Memory1", () =>
+		{
+			var docks = new Transform[25];
+			for (int i = 0; i < 25; i++)
+			{
+				GameObject d = Button(i + 1 + "");
+				d.transform.position = new Vector3(i % 5 * 2, -(i / 5) * 2);
+				R(d.transform).sprite = N;
+				docks[i] = d.Add<Memory1_Dock>().transform;
+			}
+			Obj("Memory1").Add<Memory1>(m =>
+			{
+				m.docks = docks; m.normal = N; m.startSprite = Sprite("start"); m.up = Sprite("up"); m.down = Sprite("down"); m.left = Sprite("left"); m.right = Sprite("right");
+				m.diffTime = new[] { 0.5f }; m.answerDegreesTime = T.ToArray();
+			});
+		});
+		Assert.True(Engine.RunUntil(MemReady, 9));
+		Assert.InRange(path.Count, 4, 8);
+		Assert.Equal("start", R(path[0]).sprite.name);
+		Assert.All(path.Skip(1), t => Assert.Equal(N, R(t).sprite));
+		Func<GameObject> right = () => path.Skip(1).First(t => R(t).sprite == N).gameObject;
+		Play(MemReady, right, () => Live<Memory1_Dock>().First(g => g != right()), "Slow", false, () => true);
+	}
 }
