@@ -270,29 +270,38 @@ public class MultiTapGamesTests
 		return int.Parse(at.text) + int.Parse(Get<TextMesh>("Subject").text.Split(' ').Last()) + "";
 	}
 
+	static GameObject MathRight()
+	{
+		TextMesh next = Nums().Single(t => t.text == Next());
+		Assert.Equal(2, (next.transform.root.position - Find("DockBG_Eff").transform.position).magnitude, 3);
+		return next.gameObject;
+	}
+
+	static void MathScene(string lang)
+	{
+		Obj("Subject", Obj("Subject_" + lang)).Add<TextMesh>();
+		Obj("DockBG_Eff");
+		var docks = new Transform[9];
+		for (int i = 8; i >= 0; i--)
+		{
+			GameObject tile = Obj("Dock");
+			tile.Add<SpriteRenderer>();
+			tile.transform.position = new Vector3(i % 3 * 2, i / 3 * 2);
+			docks[i] = Button("DockTxt_" + (i + 1), tile).Add<TextMesh>().transform;
+			docks[i].gameObject.Add<MathArithProg_Dock>();
+		}
+		Obj("MathArithProgress").Add<MathArithProgress>(m => { m.docks = docks; m.clicked = Sprite("clicked"); m.normal = N; m.wrong = U; m.answerDegreesTime = T.ToArray(); });
+	}
+
 	[Fact]
 	public void MathArithProgress_the_path_is_tapped_number_by_number()
 	{
-		OpenLevel("MathArithProgress", () =>
-		{
-			Obj("Subject", Obj("Subject_Eng")).Add<TextMesh>();
-			Obj("DockBG_Eff");
-			var docks = new Transform[9];
-			for (int i = 8; i >= 0; i--)
-			{
-				GameObject tile = Obj("Dock");
-				tile.Add<SpriteRenderer>();
-				tile.transform.position = new Vector3(i % 3 * 2, i / 3 * 2);
-				docks[i] = Button("DockTxt_" + (i + 1), tile).Add<TextMesh>().transform;
-				docks[i].gameObject.Add<MathArithProg_Dock>();
-			}
-			Obj("MathArithProgress").Add<MathArithProgress>(m => { m.docks = docks; m.clicked = Sprite("clicked"); m.normal = N; m.wrong = U; m.answerDegreesTime = T.ToArray(); });
-		});
+		OpenLevel("MathArithProgress", () => MathScene("Eng"));
 		Assert.True(Engine.RunUntil(Free, 3));
 		Assert.Matches("^Calculate the route [+-][1-9]$", Get<TextMesh>("Subject").text);
 		Assert.All(Nums(), t => Assert.InRange(int.Parse(t.text), 1, 99));
 		Assert.Single(Nums(), t => !t.collider2D.enabled);
-		Play(Free, () => Nums().First(t => t.text == Next()).gameObject, () => Nums().First(t => t.collider2D.enabled && t.text != Next()).gameObject, "Slow", false);
+		Play(Free, MathRight, () => Nums().First(t => t.collider2D.enabled && t.text != Next()).gameObject, "Slow", false);
 	}
 
 	// Memory1: the last display before the path hides, followed from the start tile arrow by arrow.
@@ -339,5 +348,23 @@ public class MultiTapGamesTests
 		Assert.All(path.Skip(1), t => Assert.Equal(N, R(t).sprite));
 		Func<GameObject> right = () => path.Skip(1).First(t => R(t).sprite == N).gameObject;
 		Play(MemReady, right, () => Live<Memory1_Dock>().First(g => g != right()), "Slow", false, () => true);
+	}
+
+	[Fact]
+	public void MathArithProgress_paths_step_either_way_in_Arabic_through_neighbours_within_1_to_99()
+	{
+		OpenLevel("MathArithProgress", () => { Obj("InArabic"); MathScene("Ar"); });
+		var signs = new HashSet<char>();
+		for (int round = 0; round < 20; round++)
+		{
+			Assert.True(Engine.RunUntil(Free, 4));
+			string subject = Get<TextMesh>("Subject_Ar/Subject").text;
+			Assert.Matches("^احسب المسلك [+-][1-9]$", subject);
+			signs.Add(subject[subject.Length - 2]);
+			Assert.All(Nums(), t => Assert.InRange(int.Parse(t.text), 1, 99));
+			while (Show("Correct") == 0) Assert.True(Engine.Tap(MathRight()));
+		}
+		Assert.Equal(2, signs.Count);
+		NoErrors();
 	}
 }
