@@ -323,31 +323,34 @@ public class MultiTapGamesTests
 		return true;
 	}
 
+	static void MemoryScene()
+	{
+		var docks = new Transform[25];
+		for (int i = 0; i < 25; i++)
+		{
+			GameObject d = Button(i + 1 + "");
+			d.transform.position = new Vector3(i % 5 * 2, -(i / 5) * 2);
+			R(d.transform).sprite = N;
+			docks[i] = d.Add<Memory1_Dock>().transform;
+		}
+		Obj("Memory1").Add<Memory1>(m =>
+		{
+			m.docks = docks; m.normal = N; m.startSprite = Sprite("start"); m.up = Sprite("up"); m.down = Sprite("down"); m.left = Sprite("left"); m.right = Sprite("right");
+			m.diffTime = new[] { 0.5f }; m.answerDegreesTime = T.ToArray();
+		});
+	}
+
+	static GameObject MemRight() { return path.Skip(1).First(t => R(t).sprite == N).gameObject; }
+
 	[Fact]
 	public void Memory1_the_path_shown_is_tapped_in_order()
 	{
-		OpenLevel("Memory1", () =>
-		{
-			var docks = new Transform[25];
-			for (int i = 0; i < 25; i++)
-			{
-				GameObject d = Button(i + 1 + "");
-				d.transform.position = new Vector3(i % 5 * 2, -(i / 5) * 2);
-				R(d.transform).sprite = N;
-				docks[i] = d.Add<Memory1_Dock>().transform;
-			}
-			Obj("Memory1").Add<Memory1>(m =>
-			{
-				m.docks = docks; m.normal = N; m.startSprite = Sprite("start"); m.up = Sprite("up"); m.down = Sprite("down"); m.left = Sprite("left"); m.right = Sprite("right");
-				m.diffTime = new[] { 0.5f }; m.answerDegreesTime = T.ToArray();
-			});
-		});
+		OpenLevel("Memory1", MemoryScene);
 		Assert.True(Engine.RunUntil(MemReady, 9));
 		Assert.InRange(path.Count, 4, 8);
 		Assert.Equal("start", R(path[0]).sprite.name);
 		Assert.All(path.Skip(1), t => Assert.Equal(N, R(t).sprite));
-		Func<GameObject> right = () => path.Skip(1).First(t => R(t).sprite == N).gameObject;
-		Play(MemReady, right, () => Live<Memory1_Dock>().First(g => g != right()), "Slow", false, () => true);
+		Play(MemReady, MemRight, () => Live<Memory1_Dock>().First(g => g != MemRight()), "Slow", false, () => true);
 	}
 
 	[Fact]
@@ -365,6 +368,23 @@ public class MultiTapGamesTests
 			while (Show("Correct") == 0) Assert.True(Engine.Tap(MathRight()));
 		}
 		Assert.Equal(2, signs.Count);
+		NoErrors();
+	}
+
+	[Fact]
+	public void Memory1_paths_run_through_neighbours_all_over_the_grid()
+	{
+		OpenLevel("Memory1", MemoryScene);
+		var tiles = new HashSet<Transform>();
+		for (int round = 0; round < 30; round++)
+		{
+			Assert.True(Engine.RunUntil(MemReady, 12));
+			Assert.InRange(path.Count, 2, 8);
+			tiles.UnionWith(path);
+			Engine.RunSeconds(0.1f);
+			while (Show("Correct") == 0) Assert.True(Engine.Tap(MemRight()));
+		}
+		Assert.Equal(25, tiles.Count);
 		NoErrors();
 	}
 }
