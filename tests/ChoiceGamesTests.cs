@@ -14,10 +14,9 @@ public class ChoiceGamesTests
 	static Sprite[] Sprites(string name, int n) => Enumerable.Range(0, n).Select(i => Sprite(name + i)).ToArray();
 	static SpriteRenderer R(GameObject g) => g.GetComponent<SpriteRenderer>();
 	static string Text(string name) => Get<TextMesh>(name).text;
-	static bool Open() => !Find("PlayingBlocker").collider.enabled;
 	static bool TimerOn() => Levels().transform.Find("Time").renderer.enabled;
 	static void Wait(Func<bool> ready) => Assert.True(Engine.RunUntil(() => ready() && TimerOn(), 8));
-	static Func<bool> Shown(string root) => () => Open() && Show(root) == 1;
+	static Func<bool> Shown(string root) => () => Free() && Show(root) == 1;
 	static IEnumerable<GameObject> All(string root) => Find(root).transform.Cast<Transform>().SelectMany(t => t.Cast<Transform>().Prepend(t)).Select(t => t.gameObject);
 	static IEnumerable<GameObject> Choices(string root) => All(root).Where(g => g.collider2D != null && g.collider2D.enabled);
 	static GameObject Anim(string name, GameObject parent = null) => Obj(name, parent).Add<Animator>().gameObject;
@@ -45,7 +44,7 @@ public class ChoiceGamesTests
 		Engine.RunSeconds(wait);
 		var right = choice(true);
 		Assert.True(Engine.Tap(right));
-		Assert.True(!Open() || MakeMe_Choice.click);
+		Assert.True(!Free() || MakeMe_Choice.click);
 		if (flash != null) Assert.Equal(Color.green, R(flash == "" ? right : right.transform.Find(flash).gameObject).color);
 		Engine.RunSeconds(0.5f);
 		Assert.Equal(10, Score());
@@ -119,7 +118,7 @@ public class ChoiceGamesTests
 	public void Balance_right_then_wrong_choice()
 	{
 		OpenLevel("Balance", BuildBalance);
-		Play(1.7f, Open, BalanceChoice, 0, "Quick", null);
+		Play(1.7f, Free, BalanceChoice, 0, "Quick", null);
 	}
 
 	[Fact]
@@ -132,7 +131,7 @@ public class ChoiceGamesTests
 		int rounds = 0;
 		for (; cases.Count < 8 && rounds < 80; rounds++)
 		{
-			Wait(Open);
+			Wait(Free);
 			int c = Array.IndexOf(control.cases, true);
 			cases.Add(c);
 			var shown = Balances().ToArray();
@@ -176,7 +175,7 @@ public class ChoiceGamesTests
 	public void Distance_right_then_wrong_choice()
 	{
 		OpenLevel("Distance", BuildDistance);
-		Play(5, Open, DistanceChoice, 2, "Slow");
+		Play(5, Free, DistanceChoice, 2, "Slow");
 	}
 
 	[Fact]
@@ -184,7 +183,7 @@ public class ChoiceGamesTests
 	{
 		OpenLevel("Distance", BuildDistance);
 		var shown = new List<string>();
-		Wait(() => { shown.Add(Text("Tom_Pos")); shown.Add(Text("Jerry_Pos")); return Open(); });
+		Wait(() => { shown.Add(Text("Tom_Pos")); shown.Add(Text("Jerry_Pos")); return Free(); });
 		shown.RemoveAll(t => t == "");
 		// 200 m a second for 2 s; from 1000 m on the position is shown in km.
 		Assert.InRange(Metres(shown[^2]) - Metres(shown[0]), 385, 405);
@@ -231,7 +230,7 @@ public class ChoiceGamesTests
 	public void MagicRule_right_then_wrong_choice()
 	{
 		OpenLevel("MagicRule", BuildMagicRule);
-		Play(3.1f, Open, MagicRuleChoice, 4, "VerySlow");
+		Play(3.1f, Free, MagicRuleChoice, 4, "VerySlow");
 	}
 
 	[Fact]
@@ -240,7 +239,7 @@ public class ChoiceGamesTests
 		OpenLevel("MagicRule", BuildMagicRule);
 		for (int n = 1; n <= 6; n++)
 		{
-			Wait(Open);
+			Wait(Free);
 			SpriteRenderer[] left = Row("Left"), right = Row("Right");
 			var hidden = Assert.Single(right, r => !r.enabled);
 			int h = Array.IndexOf(right, hidden);
@@ -324,7 +323,7 @@ public class ChoiceGamesTests
 	{
 		SpriteRenderer dock = All("Docks").Select(R).FirstOrDefault(r => r != null && r.sprite != null);
 		if (dock != null && (watched.Count == 0 || watched[^1].dock != dock)) watched.Add((dock, Look(dock.gameObject)));
-		return Open();
+		return Free();
 	}
 	static bool OrderReady() => Watch() && Show("Order_Choices") == 1;
 	static GameObject OrderChoice(bool right)

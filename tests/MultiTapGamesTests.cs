@@ -13,7 +13,6 @@ public class MultiTapGamesTests
 	static Sprite[] S(int n) { return Enumerable.Range(0, n).Select(i => Sprite("s" + i)).ToArray(); }
 	static SpriteRenderer R(Component c) { return c.GetComponent<SpriteRenderer>(); }
 	static SpriteRenderer R(string path) { return Get<SpriteRenderer>(path); }
-	static bool Free() { return !Find("PlayingBlocker").collider.enabled; }
 	static int Docked() { return Sound().oneShots.Count(c => c.name == "dock"); }
 
 	/// <summary>Tappable objects of a game that show a picture.</summary>

@@ -136,6 +136,9 @@ public static class Scenes
 		Engine.LoadScene(level);
 	}
 
+	/// <summary>Whether the PlayingBlocker is down, so taps may come.</summary>
+	public static bool Free() { return !Find("PlayingBlocker").collider.enabled; }
+
 	public static PLevels Levels() { return Get<PLevels>("pLevels"); }
 	public static int Score() { return Levels().lvlsScore[Levels().currentLevel]; }
 

@@ -15,7 +15,7 @@ public class SpawnAndSequenceTests
 	/// <summary>Runs until the PlayingBlocker lets taps through, calling each on every frame waited.</summary>
 	static void Free(Action each = null)
 	{
-		Assert.True(Engine.RunUntil(() => { each?.Invoke(); return !Find("PlayingBlocker").collider.enabled; }, 25));
+		Assert.True(Engine.RunUntil(() => { each?.Invoke(); return Scenes.Free(); }, 25));
 	}
 
 	static void TapFree(GameObject go, Action each = null) { Free(each); Assert.True(Engine.Tap(go)); }
@@ -45,7 +45,7 @@ public class SpawnAndSequenceTests
 			foreach (Transform dock in Find("Docks").transform)
 				if (dock.GetComponent<SpriteRenderer>().color.a >= 0.5f) faded.Remove(dock.gameObject);
 				else if (faded.Add(dock.gameObject)) played.Add(dock.gameObject);
-			return subject.text == "Repeat the sequence" && !Find("PlayingBlocker").collider.enabled;
+			return subject.text == "Repeat the sequence" && Scenes.Free();
 		}, 20));
 		return played;
 	}

@@ -33,7 +33,7 @@ public class TheBiggestTests
 			.ToDictionary(d => d, d => d.transform.Find("Txt").GetComponent<TextMesh>().text.Split('+').Sum(int.Parse));
 	}
 
-	static bool Ready() { return !Find("PlayingBlocker").collider.enabled && Shown().Count > 0; }
+	static bool Ready() { return Free() && Shown().Count > 0; }
 
 	[Fact]
 	public void A_round_shows_numbers_and_the_largest_taps_score_correct()
