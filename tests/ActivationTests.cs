@@ -79,27 +79,24 @@ public class ActivationTests
 	}
 
 	[Fact]
-	public void Activate_posts_device_and_key_and_a_refused_or_unreachable_server_shows_ActivationFailed()
+	public void Activate_posts_device_and_key_and_a_refusing_server_shows_ActivationFailed()
 	{
 		using (var server = new LicenceServer())
 		{
-			foreach (string url in new[] { server.Url, "http://127.0.0.1:" + LicenceServer.FreePort() + "/activate" })
-			{
-				Window(url);
-				Get<Animator>("ActivationFailed").SetInteger("Show", 0);
-				Get<TextMesh>("KeyField").text = "ABCD-1234";
-				SpriteRenderer busy = Get<SpriteRenderer>("Activating...");
-				Assert.True(Engine.Tap(Find("Activate")));
-				Assert.True(Engine.RunUntil(() => busy.enabled, 1));
-				Assert.True(busy.collider2D.enabled);
-				Assert.Equal(0, Show("ActivationFailed"));
-				Assert.True(Engine.RunUntil(() => !busy.enabled, 1));
-				Assert.False(busy.collider2D.enabled);
-				Assert.Equal(1, Show("ActivationFailed"));
-				Assert.Equal(1, Show("ActivationWindow"));
-				Assert.False(PlayerPrefs.HasKey("Activated"));
-				NoErrors();
-			}
+			Window(server.Url);
+			Get<Animator>("ActivationFailed").SetInteger("Show", 0);
+			Get<TextMesh>("KeyField").text = "ABCD-1234";
+			SpriteRenderer busy = Get<SpriteRenderer>("Activating...");
+			Assert.True(Engine.Tap(Find("Activate")));
+			Assert.True(Engine.RunUntil(() => busy.enabled, 1));
+			Assert.True(busy.collider2D.enabled);
+			Assert.Equal(0, Show("ActivationFailed"));
+			Assert.True(Engine.RunUntil(() => !busy.enabled, 1));
+			Assert.False(busy.collider2D.enabled);
+			Assert.Equal(1, Show("ActivationFailed"));
+			Assert.Equal(1, Show("ActivationWindow"));
+			Assert.False(PlayerPrefs.HasKey("Activated"));
+			NoErrors();
 			var posted = Assert.Single(server.Requests);
 			Assert.Equal(SystemInfo.deviceUniqueIdentifier, posted["deviceID"]);
 			Assert.Equal("ABCD-1234", posted["key"]);

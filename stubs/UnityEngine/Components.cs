@@ -40,10 +40,7 @@ namespace UnityEngine
 		public TextAnchor anchor;
 	}
 
-	public class Collider : Behaviour
-	{
-		public bool isTrigger;
-	}
+	public class Collider : Behaviour { }
 	public class BoxCollider : Collider { }
 
 	public class Collider2D : Behaviour
