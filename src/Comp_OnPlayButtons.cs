@@ -175,6 +175,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 
 			case "GoToMain":
 
+				Time.timeScale = 1;
 				if ((bool) GameObject.Find("pLevels")) //Levels exist
 				{
 					// All PLevels objects are destroyed before leaving so none of them carry over

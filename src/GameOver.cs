@@ -26,7 +26,7 @@ public class GameOver : MonoBehaviour
 	
 	public IEnumerator Start () {
 		player.SetActive (false);
-		score = UnityBuiltins.parseInt (GameObject.Find ("Score").guiText.text);
+		score = (GameObject.Find ("Score").GetComponent (typeof(Score)) as Score).score;
 		if (PlayerPrefs.GetInt ("Wordock_BestScore") < score)
 		{
 			PlayerPrefs.SetInt ("Wordock_BestScore", score);

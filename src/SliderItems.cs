@@ -81,6 +81,7 @@ public class SliderItems : MonoBehaviour
 			break;
 			case "GoToMain" :
 				Camera.main.audio.PlayOneShot (click);
+				Time.timeScale = 1;
 				Application.LoadLevel ("MainMenu");
 			break;
 			case "Play_Pause" :

@@ -95,6 +95,25 @@ public class PlayButtonsTests
 	}
 
 	[Fact]
+	public void GoToMain_from_a_paused_level_or_slider_opens_a_running_main_menu()
+	{
+		foreach (bool slider in new[] { false, true })
+		{
+			OpenLevel("Level", () => { if (slider) Slider(null); else Gui("Pause", "GoToMain"); });
+			Engine.Frame();
+			Engine.Tap(Find(slider ? "Play_Pause" : "Pause"));
+			Assert.Equal(0, Time.timeScale);
+			Engine.Tap(Find("GoToMain"));
+			Engine.Build(() => MainMenu(new[] { "Level" }));
+			Engine.Frame();
+			Assert.True(Engine.Tap(Find("Training")));
+			Engine.RunSeconds(0.2f);
+			Assert.Equal(1, Show("Training_Scene"));
+		}
+		NoErrors();
+	}
+
+	[Fact]
 	public void Sound_reaches_Main_on_letters_scene_and_music_prefers_Music_Sound()
 	{
 		Engine.Reset();
@@ -374,21 +393,29 @@ public class PlayButtonsTests
 	public void GameOver_shows_scores_saves_a_new_best_and_stops_time()
 	{
 		Engine.Reset();
-		int score = 0;
+		float height = 0;
+		int bonus = 0;
+		GameObject over = null;
 		Engine.AddScene("Over", () =>
 		{
 			MainCamera();
-			Obj("Player");
-			Obj("Score").Add<GUIText>().text = score + "";
+			Obj("Player").transform.position = new Vector3(1, height);
+			Obj("Score").Add<GUIText>().gameObject.Add<Score>(s => s.bonus = bonus);
 			GUIText best = Obj("_BestScore").Add<GUIText>(t => t.enabled = false), yours = Obj("_YourScore").Add<GUIText>(t => t.enabled = false);
-			Obj("GameOver").Add<SpriteRenderer>().gameObject.Add<GameOver>(g => { Fill(g); g.bestScoreTxt = best; g.yourScoreTxt = yours; });
+			over = Obj("GameOver");
+			over.Add<SpriteRenderer>().gameObject.Add<GameOver>(g => { Fill(g); g.bestScoreTxt = best; g.yourScoreTxt = yours; });
+			over.SetActive(false);
 		});
+		// The player's height plus the bonus: 42 + 8, then 25 + 5.
 		foreach (var (shown, newBest) in new[] { (50, true), (30, false) })
 		{
-			score = shown;
+			(height, bonus) = newBest ? (-42.3f, 8) : (25.6f, 5);
 			Time.timeScale = 1;
 			Engine.LoadScene("Over");
 			GUIText best = Get<GUIText>("_BestScore"), yours = Get<GUIText>("_YourScore");
+			Engine.Frame();
+			Assert.Equal("Score : " + shown, Get<GUIText>("Score").text);
+			over.SetActive(true);
 			Engine.Frame();
 			Assert.Null(Find("Player"));
 			Assert.Equal((newBest ? "newBest" : "normal") + "ScoreBG", Spr(Find("GameOver")));
