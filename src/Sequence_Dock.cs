@@ -20,6 +20,7 @@ public class Sequence_Dock : MonoBehaviour
 	
 	public void Start ()
 	{
+		i = -1;
 		correct  	= (GameObject.Find("Correct").GetComponent(typeof(Animator))) as Animator;
 		incorrect	= (GameObject.Find("Incorrect").GetComponent(typeof(Animator))) as Animator;
 		playingBlocker  	= GameObject.Find("PlayingBlocker").collider;

@@ -26,7 +26,6 @@ public class SpawnAndSequenceTests
 
 	static void BuildSequence()
 	{
-		Sequence_Dock.i = -1; // the shared tap index as a fresh start of the game has it
 		Obj("Subject", Obj("Subject_Eng")).Add<TextMesh>();
 		Obj("Sequence").Add<Sequence>();
 		GameObject docks = Obj("Docks");
@@ -70,7 +69,13 @@ public class SpawnAndSequenceTests
 		TapFree(Find("Docks").transform.Cast<Transform>().First(d => d.gameObject != four[1]).gameObject);
 		Assert.Equal(1, Show("Incorrect"));
 		Assert.Equal(12 - 8, Score());
-		Assert.Single(Playback());
+		// One right tap, then the player leaves: the next visit plays from a fresh round.
+		TapFree(Assert.Single(Playback()));
+		Engine.LoadScene("Main");
+		Engine.Frame();
+		Engine.LoadScene("Sequence");
+		foreach (GameObject dock in Playback()) TapFree(dock);
+		Assert.True(Engine.RunUntil(() => Show("Correct") == 1, 2));
 		NoErrors();
 	}
 
