@@ -132,12 +132,12 @@ public class Ascending : MonoBehaviour
 			clean = false;
 
 			// check on pIntersect1
-			if(dock.name == dockColor + "/" + intersect1 + "_" + probName)
+			if(dock.name == intersect1 + "_" + probName)
 				if((GameObject.Find(intersect1 + "/" + dockColor + "_" + probName).GetComponent<SpriteRenderer>()).enabled)
 					clean = true;
 					
 			// check on pIntersect2
-			if(dock.name == dockColor + "/" + intersect2 + "_" + probName)
+			if(dock.name == intersect2 + "_" + probName)
 				if((GameObject.Find(intersect2 + "/" + dockColor + "_" + probName).GetComponent<SpriteRenderer>()).enabled)
 					clean = true;
 		}

@@ -230,25 +230,37 @@ public class MultiTapGamesTests
 			.Where(g => g.Length > 0).OrderBy(g => g.Length).ToArray();
 	}
 
+	static int Overlaps()
+	{
+		return (from c in Colours from p in Colours from n in Enumerable.Range(1, 9)
+				where c.CompareTo(p) < 0 && Find(c + "/" + p + "_" + n) != null && R(c + "/" + p + "_" + n).enabled && R(p + "/" + c + "_" + n).enabled
+				select n).Count();
+	}
+
 	[Fact]
 	public void Ascending_groups_are_cleared_from_the_smallest_up()
 	{
 		OpenLevel("Ascending", () =>
 		{
 			Obj("Ascending").Add<Ascending>(a => a.answerDegreesTime = T);
-			foreach (string c in Colours)
+			for (int x = 0; x < 4; x++)
 			{
-				GameObject group = Obj(c);
-				for (int i = 1; i <= 13; i++)
+				GameObject group = Obj(Colours[x]);
+				// 13 slots of its own, then one on each spot shared with a colour of the other pair:
+				// Red's "Orange_3" sits on Orange's "Red_3".
+				var slots = Enumerable.Range(1, 13).Select(i => Colours[x] + "_" + i)
+					.Concat(Colours.Where((p, y) => y / 2 != x / 2).SelectMany(p => Enumerable.Range(1, 9).Select(n => p + "_" + n)));
+				foreach (string slot in slots)
 				{
-					GameObject dock = Button(c + "_" + i, group);
-					dock.tag = c + "Dock";
+					GameObject dock = Button(slot, group);
+					dock.tag = Colours[x] + "Dock";
 					R(dock.transform).enabled = dock.collider2D.enabled = false;
 					dock.Add<Ascending_Dock>();
 				}
 			}
 		});
-		Func<bool> ready = () => Free() && Groups().Length > 0;
+		// No shared spot ever shows both colours' items.
+		Func<bool> ready = () => { Assert.Equal(0, Overlaps()); return Free() && Groups().Length > 0; };
 		Assert.True(Engine.RunUntil(ready, 2));
 		int[] counts = Groups().Select(g => g.Length).ToArray();
 		Assert.Equal(4, counts.Length);
