@@ -230,10 +230,11 @@ public class MultiTapGamesTests
 			.Where(g => g.Length > 0).OrderBy(g => g.Length).ToArray();
 	}
 
+	/// <summary>Spots that Red or Blue shares with Orange or Green where both show their item.</summary>
 	static int Overlaps()
 	{
-		return (from c in Colours from p in Colours from n in Enumerable.Range(1, 9)
-				where c.CompareTo(p) < 0 && Find(c + "/" + p + "_" + n) != null && R(c + "/" + p + "_" + n).enabled && R(p + "/" + c + "_" + n).enabled
+		return (from c in Colours.Take(2) from p in Colours.Skip(2) from n in Enumerable.Range(1, 9)
+				where R(c + "/" + p + "_" + n).enabled && R(p + "/" + c + "_" + n).enabled
 				select n).Count();
 	}
 

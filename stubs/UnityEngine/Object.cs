@@ -235,17 +235,12 @@ namespace UnityEngine
 		}
 		public Transform FindChild(string name) { return Find(name); }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo)
+		/// <summary>Moves along the object's own axes, turned by the z angle only: the scene is flat.</summary>
+		public void Translate(Vector3 translation)
 		{
-			if (relativeTo == Space.Self)
-			{
-				// Turned by the z angle only: the scene is flat.
-				float a = eulerAngles.z * Mathf.Deg2Rad;
-				translation = new Vector3(translation.x * (float)Math.Cos(a) - translation.y * (float)Math.Sin(a),
-					translation.x * (float)Math.Sin(a) + translation.y * (float)Math.Cos(a), translation.z);
-			}
-			position = position + translation;
+			float a = eulerAngles.z * Mathf.Deg2Rad;
+			position = position + new Vector3(translation.x * (float)Math.Cos(a) - translation.y * (float)Math.Sin(a),
+				translation.x * (float)Math.Sin(a) + translation.y * (float)Math.Cos(a), translation.z);
 		}
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 		public void Rotate(Vector3 eulers, Space relativeTo)
