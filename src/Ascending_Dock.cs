@@ -23,6 +23,7 @@ public class Ascending_Dock : MonoBehaviour {
 
 
     public void Start() {
+        k = 0;
         ascending = (Ascending)((GameObject)GameObject.Find("Ascending")).GetComponent(typeof(Ascending));
         playingBlocker = ((GameObject)GameObject.Find("PlayingBlocker")).collider;
         correct = (Animator)((Animator)((GameObject)GameObject.Find("Correct")).GetComponent(typeof(Animator)));

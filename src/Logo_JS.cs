@@ -71,7 +71,7 @@ public class Logo_JS : MonoBehaviour
 				else if (loop >= loopCount && transform.position.x > slowMotionDist)
 				{
 					Time.timeScale = 1;
-					Time.fixedDeltaTime = timeScale * 0.02f;
+					Time.fixedDeltaTime = 0.02f;
 					(Camera.main.GetComponent (typeof(AudioSource)) as AudioSource).pitch = 1;
 				}
 				

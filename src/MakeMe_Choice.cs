@@ -10,6 +10,7 @@ public class MakeMe_Choice : MonoBehaviour {
   public static bool click = false;
   private MakeMe makeMe;
   public void Start() {
+    click = false;
     if (transform.root.name == "MakeMe_Choices") makeMe = GameObject.Find("MakeMe").GetComponent<MakeMe>();
     else makeMe = GameObject.Find("Expressions").GetComponent<MakeMe>();
     rend = this.GetComponent<SpriteRenderer>();

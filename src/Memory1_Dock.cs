@@ -23,6 +23,7 @@ public class Memory1_Dock
     
     public void Start()
     {
+        k = 1;
         memory1 = (Memory1)GameObject.Find("Memory1").GetComponent(typeof(Memory1));
         correct = (Animator)GameObject.Find("Correct").GetComponent(typeof(Animator));
         incorrect = (Animator)GameObject.Find("Incorrect").GetComponent(typeof(Animator));

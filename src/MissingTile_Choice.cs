@@ -21,6 +21,7 @@ public class MissingTile_Choice : UnityEngine.MonoBehaviour
 
     public void Start()
     {
+        MissingTile_Choice.k = 1;
         this.correct = (UnityEngine.Animator)UnityEngine.GameObject.Find("Correct").GetComponent(typeof(UnityEngine.Animator));
         this.incorrect = (UnityEngine.Animator)UnityEngine.GameObject.Find("Incorrect").GetComponent(typeof(UnityEngine.Animator));
         this.playingBlocker = UnityEngine.GameObject.Find("PlayingBlocker").GetComponent<UnityEngine.Collider>();
@@ -33,12 +34,13 @@ public class MissingTile_Choice : UnityEngine.MonoBehaviour
     {
         if (Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.rend.sprite, (System.Collections.IList)pDocks))
         {
+            // Disabling the collider at once keeps a second quick tap from passing the check too.
+            ((UnityEngine.Behaviour)this.GetComponent<UnityEngine.Collider2D>()).enabled = false;
             StartCoroutine_Auto(((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
             this.bg.color = UnityEngine.Color.green;
             yield return (object)new UnityEngine.WaitForSeconds(0.07f);
             this.bg.color = UnityEngine.Color.black;
             ((UnityEngine.SpriteRenderer)this.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null;
-            ((UnityEngine.Behaviour)this.GetComponent<UnityEngine.Collider2D>()).enabled = false;
             ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.transform.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
             if (MissingTile_Choice.k == MissingTile_Choice.pDocks.length)
             {

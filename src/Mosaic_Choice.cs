@@ -15,6 +15,7 @@ SpriteRenderer bg;
 SpriteRenderer rend;
 Transform docks;
 public virtual void  Start (){
+	k = 0;
 	correct = ((Transform)GameObject.Find ("Correct").GetComponent(typeof(Transform))).GetComponent<Animator>();
 	incorrect = ((Transform)GameObject.Find ("Incorrect").GetComponent(typeof(Transform))).GetComponent<Animator>();
 	playingBlocker = ((Transform)GameObject.Find ("PlayingBlocker").GetComponent(typeof(Transform))).collider;
@@ -29,15 +30,15 @@ public virtual void  Start (){
 /// </summary>
 public virtual IEnumerator OnMouseDown (){
 	if ((rend.sprite == (Sprite)pDocks [k])){
+		// Disabling the collider at once keeps a second quick tap from passing the check too.
+		((Collider2D)collider2D).enabled = false;
 		StartCoroutine ( ((PLevels)GameObject.Find ("pLevels").GetComponent(typeof(PLevels))).UpdateScore ("Correct"));
 		bg.color = Color.green;
 		yield return new WaitForSeconds(0.07f);
 		bg.color = Color.black;
 		((SpriteRenderer)docks.Find (((("pDocks/Docks"+pDocks.length)+"/Docks_")+pDocks.length+"_")+(k+1)).GetComponent(typeof(SpriteRenderer))).sprite = rend.sprite;
-		// Clearing the sprite and disabling the collider stops a placed tile from being tapped
-		// again.
+		// Clearing the sprite stops a placed tile from being tapped again.
 		rend.sprite = null;
-		((Collider2D)collider2D).enabled = false;
 		((SpriteRenderer)transform.Find ("BG").GetComponent(typeof(SpriteRenderer))).renderer.enabled = false;
 		// The last piece is at index length - 1. Finishing it blocks play and resets k before the
 		// rating is shown.

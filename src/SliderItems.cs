@@ -64,10 +64,10 @@ public class SliderItems : MonoBehaviour
 					musicSound.audio.mute = false;
 					musicSound.audio.Play();
 					if(Application.loadedLevelName.Contains ("SharpBrain"))
-						(GameObject.Find ("Music_Sound").GetComponent (typeof(MusicSound_)) as MusicSound_).enabled = true;
+						(musicSound.GetComponent (typeof(MusicSound_)) as MusicSound_).enabled = true;
 					else
 						if ((musicSound.GetComponent (typeof(MusicSound)) as MusicSound))
-							(GameObject.Find ("Music_Sound").GetComponent (typeof(MusicSound)) as MusicSound).enabled = true;
+							(musicSound.GetComponent (typeof(MusicSound)) as MusicSound).enabled = true;
 					Camera.main.audio.mute = false;
 					Camera.main.audio.PlayOneShot (click);
 					(GetComponent (typeof(SpriteRenderer)) as SpriteRenderer).sprite = soundOn;

@@ -272,15 +272,19 @@ public class ChoiceGamesTests
 	[Fact]
 	public void MakeMe_right_then_wrong_choice()
 	{
-		MakeMe_Choice.click = false;
 		OpenLevel("MakeMe", BuildMakeMe("MakeMe"));
 		Play(1.9f, FacesReady("MakeMe"), Face("MakeMe"), 0, "Quick", "");
+		// A tap, then the player leaves during its feedback: the next visit takes taps again.
+		Assert.True(Engine.Tap(Face("MakeMe")(true)));
+		Engine.LoadScene("Main");
+		Engine.Frame();
+		Engine.LoadScene("MakeMe");
+		Assert.True(Engine.RunUntil(FacesReady("MakeMe"), 4));
 	}
 
 	[Fact]
 	public void Expressions_shows_two_to_four_faces_and_takes_one_tap_at_a_time()
 	{
-		MakeMe_Choice.click = false;
 		OpenLevel("Expressions", BuildMakeMe("Expressions"));
 		var counts = new HashSet<int>();
 		for (int n = 1; n <= 8; n++)

@@ -83,6 +83,19 @@ public class MultiTapGamesTests
 		NoErrors();
 	}
 
+	/// <summary>One right tap mid-round, then the player leaves and comes back to the level.</summary>
+	static void Return(Func<bool> ready, Func<GameObject> right)
+	{
+		string level = Application.loadedLevelName;
+		Assert.True(Engine.Tap(right()));
+		Engine.RunFrames(5);
+		Assert.Equal(0, Show("Correct"));
+		Engine.LoadScene("Main");
+		Engine.Frame();
+		Engine.LoadScene(level);
+		Assert.True(Engine.RunUntil(ready, 15));
+	}
+
 	// MissingTile: the tiles seen while the row is shown, less those left after, are missing.
 	static List<Sprite> seen = new List<Sprite>();
 	static Sprite[] Row()
@@ -125,6 +138,16 @@ public class MultiTapGamesTests
 		Assert.Equal(missing.Length, shown.Intersect(seen).Count());
 		Assert.Equal("Find the missing tile", Get<TextMesh>("Subject_Eng/Subject").text);
 		Play(MtReady, () => MtChoice(true), () => MtChoice(false), "Slow", true, () => Missing().Length > 1);
+		// The next visit's round ends with its last missing tile.
+		Return(MtReady, () => MtChoice(true));
+		for (int n = Missing().Length; n > 0; n--)
+		{
+			Assert.Equal(0, Show("Correct"));
+			Assert.True(Engine.Tap(MtChoice(true)));
+			Engine.RunFrames(5);
+		}
+		Assert.Equal(1, Show("Correct"));
+		NoErrors();
 	}
 
 	// Mosaic: the slot showing the unknown mark wants the piece shown above it.
@@ -170,6 +193,12 @@ public class MultiTapGamesTests
 		Assert.Equal(Live<Mosaic_Choice>().Select(c => R(c.transform).sprite).OrderBy(s => s.GetHashCode()),
 			Enumerable.Range(1, pieces).Select(i => R("Docks/Docks" + pieces + "/Docks_" + pieces + "_" + i).sprite).OrderBy(s => s.GetHashCode()));
 		Play(ready, () => MoChoice(true), () => MoChoice(false), "Slow", true, () => true);
+		// The next visit starts from the first piece.
+		Return(ready, () => MoChoice(true));
+		Assert.True(Engine.Tap(MoChoice(true)));
+		Engine.RunFrames(5);
+		Assert.Equal(0, Show("Incorrect"));
+		NoErrors();
 	}
 
 	/// <summary>Fading1: watches the shown pictures 5 s; their choices, the farthest turn first.</summary>
@@ -271,6 +300,11 @@ public class MultiTapGamesTests
 		Assert.Equal(groups.Skip(1), Groups());
 		Assert.Equal(1, Docked());
 		Play(ready, () => Groups()[0][0], () => Groups().Last()[0], "VerySlow", false, () => true);
+		// The next visit starts from the smallest group.
+		Return(ready, () => Groups()[0][0]);
+		Assert.True(Engine.Tap(Groups()[0][0]));
+		Assert.Equal((3, 0), (Groups().Length, Show("Incorrect")));
+		NoErrors();
 	}
 
 	// MathArithProgress: the number under the highlight plus the step shown is the next.
@@ -363,6 +397,11 @@ public class MultiTapGamesTests
 		Assert.Equal("start", R(path[0]).sprite.name);
 		Assert.All(path.Skip(1), t => Assert.Equal(N, R(t).sprite));
 		Play(MemReady, MemRight, () => Live<Memory1_Dock>().First(g => g != MemRight()), "Slow", false, () => true);
+		// The next visit starts from the tile after the start.
+		Return(MemReady, MemRight);
+		Assert.True(Engine.Tap(MemRight()));
+		Assert.Equal(0, Show("Incorrect"));
+		NoErrors();
 	}
 
 	[Fact]

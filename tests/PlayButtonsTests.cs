@@ -39,9 +39,9 @@ public class PlayButtonsTests
 
 	static AudioClip[] Tracks(float length) { return Enumerable.Range(0, 3).Select(i => new AudioClip { name = "track" + i, length = length }).ToArray(); }
 
-	static void Player(System.Type script, AudioClip[] tracks)
+	static void Player(System.Type script, AudioClip[] tracks, string holder = "Music_Sound")
 	{
-		GameObject m = Obj("Music_Sound");
+		GameObject m = Obj(holder);
 		dynamic p = m.AddComponent(script);
 		p.music = tracks;
 		p.playedMusic = new AudioClip[tracks.Length];
@@ -49,11 +49,11 @@ public class PlayButtonsTests
 	}
 
 	// The slider and its items; music from a music script, or without one from MusicBG.
-	static void Slider(System.Type music)
+	static void Slider(System.Type music, string holder = "Music_Sound")
 	{
 		MainCamera();
 		if (music == null) Obj("MusicBG").Add<AudioSource>();
-		else Player(music, Tracks(1));
+		else Player(music, Tracks(1), holder);
 		GameObject slider = Button("Slider");
 		slider.Add<Animator>();
 		Fill(slider.Add<SliderItems>());
@@ -231,6 +231,12 @@ public class PlayButtonsTests
 		Engine.LoadScene("Level2");
 		Engine.Frame();
 		foreach (bool mute in new[] { true, false }) { Engine.Tap(Find("Sound")); Assert.Equal(mute, Get<AudioSource>("MusicBG").mute); }
+
+		// MusicBG with its own music player and no Music_Sound: the player is switched too.
+		Engine.AddScene("Level3", () => Slider(typeof(MusicSound), "MusicBG"));
+		Engine.LoadScene("Level3");
+		Engine.Frame();
+		foreach (bool on in new[] { false, true }) { Engine.Tap(Find("Sound")); Assert.Equal(on, Get<MusicSound>("MusicBG").enabled); }
 		NoErrors();
 	}
 
@@ -347,7 +353,7 @@ public class PlayButtonsTests
 		Assert.True(Engine.RunUntil(() => fx[0].activeSelf, 3));
 		Assert.Equal((true, 0.5f, 1), (fx[1].activeSelf, Time.timeScale, cam.oneShots.Count(c => c.name == "explosion")));
 		Assert.True(Engine.RunUntil(() => Time.timeScale == 1, 3));
-		Assert.Equal((1f, 3), (cam.pitch, whooshes()));
+		Assert.Equal((1f, 3, 0.02f), (cam.pitch, whooshes(), Time.fixedDeltaTime));
 		Assert.True(Engine.RunUntil(() => sprite.color.a >= 1, 3));
 		Assert.Equal(sprite.color.a, Get<TextMesh>("Text").color.a);
 		Engine.RunSeconds(3.9f);
