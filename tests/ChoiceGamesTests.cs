@@ -276,9 +276,7 @@ public class ChoiceGamesTests
 		Play(1.9f, FacesReady("MakeMe"), Face("MakeMe"), 0, "Quick", "");
 		// A tap, then the player leaves during its feedback: the next visit takes taps again.
 		Assert.True(Engine.Tap(Face("MakeMe")(true)));
-		Engine.LoadScene("Main");
-		Engine.Frame();
-		Engine.LoadScene("MakeMe");
+		Revisit();
 		Assert.True(Engine.RunUntil(FacesReady("MakeMe"), 4));
 	}
 

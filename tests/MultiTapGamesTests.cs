@@ -86,13 +86,10 @@ public class MultiTapGamesTests
 	/// <summary>One right tap mid-round, then the player leaves and comes back to the level.</summary>
 	static void Return(Func<bool> ready, Func<GameObject> right)
 	{
-		string level = Application.loadedLevelName;
 		Assert.True(Engine.Tap(right()));
 		Engine.RunFrames(5);
 		Assert.Equal(0, Show("Correct"));
-		Engine.LoadScene("Main");
-		Engine.Frame();
-		Engine.LoadScene(level);
+		Revisit();
 		Assert.True(Engine.RunUntil(ready, 15));
 	}
 

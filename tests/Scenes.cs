@@ -136,6 +136,15 @@ public static class Scenes
 		Engine.LoadScene(level);
 	}
 
+	/// <summary>The player leaves the level for the main menu and opens it again.</summary>
+	public static void Revisit()
+	{
+		string level = Application.loadedLevelName;
+		Engine.LoadScene("Main");
+		Engine.Frame();
+		Engine.LoadScene(level);
+	}
+
 	/// <summary>Whether the PlayingBlocker is down, so taps may come.</summary>
 	public static bool Free() { return !Find("PlayingBlocker").collider.enabled; }
 

@@ -71,9 +71,7 @@ public class SpawnAndSequenceTests
 		Assert.Equal(12 - 8, Score());
 		// One right tap, then the player leaves: the next visit plays from a fresh round.
 		TapFree(Assert.Single(Playback()));
-		Engine.LoadScene("Main");
-		Engine.Frame();
-		Engine.LoadScene("Sequence");
+		Revisit();
 		foreach (GameObject dock in Playback()) TapFree(dock);
 		Assert.True(Engine.RunUntil(() => Show("Correct") == 1, 2));
 		NoErrors();
