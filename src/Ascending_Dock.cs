@@ -24,10 +24,10 @@ public class Ascending_Dock : MonoBehaviour {
 
     public void Start() {
         k = 0;
-        ascending = (Ascending)((GameObject)GameObject.Find("Ascending")).GetComponent(typeof(Ascending));
-        playingBlocker = ((GameObject)GameObject.Find("PlayingBlocker")).collider;
-        correct = (Animator)((Animator)((GameObject)GameObject.Find("Correct")).GetComponent(typeof(Animator)));
-        incorrect = (Animator)((Animator)((GameObject)GameObject.Find("Incorrect")).GetComponent(typeof(Animator)));
+        ascending = (Ascending)GameObject.Find("Ascending").GetComponent(typeof(Ascending));
+        playingBlocker = GameObject.Find("PlayingBlocker").collider;
+        correct = (Animator)GameObject.Find("Correct").GetComponent(typeof(Animator));
+        incorrect = (Animator)GameObject.Find("Incorrect").GetComponent(typeof(Animator));
     }
 
     public IEnumerator OnMouseDown() {
@@ -39,19 +39,19 @@ public class Ascending_Dock : MonoBehaviour {
             // Hiding the sprite and disabling the collider keeps a cleared group from being tapped
             // again.
             while (i < len) {
-                ((SpriteRenderer)(SpriteRenderer)(((GameObject)(docks[i])).GetComponent(typeof(SpriteRenderer)))).enabled = false;
+                ((SpriteRenderer)docks[i].GetComponent(typeof(SpriteRenderer))).enabled = false;
                 (docks[i].collider2D).enabled = false;
                 i++;
             }
 
-            ((PLevels)(PLevels)(((GameObject)GameObject.Find("pLevels")).GetComponent(typeof(PLevels)))).PlayDockCorrectSnd();
+            ((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).PlayDockCorrectSnd();
 
             // Only the last group in the order completes the round; earlier groups just advance k.
             if (k == pDocksOrderByTag.length - 1) {
                 // The blocker stays enabled until NewTest finishes, so taps during the feedback
                 // cannot change k.
                 playingBlocker.enabled = true;
-                StartCoroutine( ((PLevels)(PLevels)(((GameObject)GameObject.Find("pLevels")).GetComponent(typeof(PLevels)))).UpdateScore("Correct") );
+                StartCoroutine( ((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct") );
                 correct.SetInteger("Show", 1);
                 yield return new WaitForSeconds(0.33f);
 
@@ -84,7 +84,7 @@ public class Ascending_Dock : MonoBehaviour {
         else {
             // A wrong tap resets progress at once, before the feedback runs.
             k = 0;
-            StartCoroutine( ((PLevels)(PLevels)(((GameObject)GameObject.Find("pLevels")).GetComponent(typeof(PLevels)))).UpdateScore("Incorrect") );
+            StartCoroutine( ((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Incorrect") );
             playingBlocker.enabled = true;
             incorrect.SetInteger("Show", 1);
             yield return new WaitForSeconds(0.33f);

@@ -44,7 +44,7 @@ public class Memory1_Dock
             if (k == pDocks.length - 1) {
                 playingBlocker.enabled = true;
                 StartCoroutine(((PLevels)GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
-                (correct as Animator).SetInteger("Show", 1);
+                correct.SetInteger("Show", 1);
                 yield return new WaitForSeconds(0.330000f);
                 // Elapsed time since the path was hidden picks the rating. The thresholds were
                 // already scaled by path length in NewTest.
@@ -52,12 +52,12 @@ public class Memory1_Dock
                 correctDegree.enabled = true;
                 yield return new WaitForSeconds(1);
                 correctDegree.enabled = false;
-                (correct as Animator).SetInteger("Show", 0);
+                correct.SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.330000f);
                 // Reset must run before NewTest so that tiles from the old path are normal and
                 // tappable again before a new start tile is chosen.
                 Reset();
-                yield return StartCoroutine((memory1 as Memory1).NewTest());
+                yield return StartCoroutine(memory1.NewTest());
                 playingBlocker.enabled = false;
             } else {
                 k++;
@@ -68,14 +68,14 @@ public class Memory1_Dock
             // replay are ignored.
             playingBlocker.enabled = true;
             (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = Color.red;
-            (incorrect as Animator).SetInteger("Show", 1);
+            incorrect.SetInteger("Show", 1);
             yield return new WaitForSeconds(0.330000f);
             Handheld.Vibrate();
             yield return new WaitForSeconds(1);
-            (incorrect as Animator).SetInteger("Show", 0);
+            incorrect.SetInteger("Show", 0);
             yield return new WaitForSeconds(0.330000f);
             Reset();
-            yield return StartCoroutine((memory1 as Memory1).NewTest());
+            yield return StartCoroutine(memory1.NewTest());
             playingBlocker.enabled = false;
         }
     }

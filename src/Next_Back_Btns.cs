@@ -11,18 +11,18 @@ public virtual IEnumerator OnMouseDown (){
 	((SpriteRenderer)(GetComponent(typeof(SpriteRenderer)))).color = Color.white;
 	// The branch depends on the exact object name, which is case sensitive ("back" vs "Next").
 	if ((name == "back")){
-		((Animator)(((Transform)transform.root).GetComponent(typeof(Animator)))).SetInteger ("Show", (0));
-		((Camera)(Camera.main)).audio.PlayOneShot (trainingClick);
+		((Animator)transform.root.GetComponent(typeof(Animator))).SetInteger ("Show", (0));
+		Camera.main.audio.PlayOneShot (trainingClick);
 	}else if ((name == "Next")){
 		// Every PLevels object is destroyed before the main scene loads, so none carries over into
 		// it.
 		var pLevels = (PLevels[])FindObjectsOfType(typeof(PLevels));
 		for (var pL = 0;(pL < pLevels.Length); pL++) {
-			Destroy (((PLevels)(pLevels [pL])).gameObject);
+			Destroy (pLevels [pL].gameObject);
 		}
-		((Camera)(Camera.main)).audio.PlayOneShot (click);
+		Camera.main.audio.PlayOneShot (click);
 		((SpriteRenderer)GameObject.Find ("Loading").GetComponent(typeof(SpriteRenderer))).renderer.enabled = true;
-		((Collider2D)GameObject.Find ("Loading").collider2D).enabled = true;
+		GameObject.Find ("Loading").collider2D.enabled = true;
 		// Loading is shown first because LoadLevel blocks until the scene switches.
 		Application.LoadLevel ("SharpBrain_Main");
 	}
