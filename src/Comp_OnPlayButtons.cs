@@ -20,7 +20,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 	{
 		// The Music_Sound object is used when present; otherwise the scene's own MusicBG source
 		// plays the music.
-		if ((bool) GameObject.Find("Music_Sound")) musicSound = GameObject.Find("Music_Sound").audio;
+		if (GameObject.Find("Music_Sound")) musicSound = GameObject.Find("Music_Sound").audio;
 		else musicSound = GameObject.Find("MusicBG").audio;
 		
 		// Restores the saved sound setting when the scene starts; a SoundState of 0 means muted
@@ -176,7 +176,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 			case "GoToMain":
 
 				Time.timeScale = 1;
-				if ((bool) GameObject.Find("pLevels")) //Levels exist
+				if (GameObject.Find("pLevels")) //Levels exist
 				{
 					// All PLevels objects are destroyed before leaving so none of them carry over
 					// into the main menu.
@@ -199,7 +199,7 @@ public class Comp_OnPlayButtons : MonoBehaviour
 				{
 					transform.root.Find("Loading").collider2D.enabled = true;
 					((SpriteRenderer) transform.root.Find("Loading").GetComponent(typeof(SpriteRenderer))).enabled = true;
-					if ((bool) GameObject.Find("Music_Sound")) UnityEngine.Object.Destroy(GameObject.Find("Music_Sound"));
+					if (GameObject.Find("Music_Sound")) UnityEngine.Object.Destroy(GameObject.Find("Music_Sound"));
 					Application.LoadLevel("OTD_MainMenu");
 				}
 				else

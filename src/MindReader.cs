@@ -53,27 +53,27 @@ public class MindReader : MonoBehaviour
     {
         // Language is chosen by whether an "InArabic" object exists in the scene, not by a
         // setting.
-        lang = (!(bool) GameObject.Find("InArabic")) ? ("Eng") : ("Ar");
+        lang = (!GameObject.Find("InArabic")) ? ("Eng") : ("Ar");
         // Any instance whose name lacks "_Eng" or "_Ar" for the current language removes itself,
         // so only one language's set of objects stays clickable.
-        if (!((UnityEngine.Object) this).name.Contains(RuntimeServices.op_Addition("_", lang)))
+        if (!name.Contains(RuntimeServices.op_Addition("_", lang)))
         {
-            UnityEngine.Object.Destroy(((Component) this).gameObject);
+            UnityEngine.Object.Destroy(gameObject);
         }
-        else if (((UnityEngine.Object) this).name == RuntimeServices.op_Addition("MindReader_1_", lang))
+        else if (name == RuntimeServices.op_Addition("MindReader_1_", lang))
         {
             // Reset here because the static keeps its value when the scene is loaded again.
             k = 0;
             playingBlocker = GameObject.Find("PlayingBlocker").collider;
             playingBlocker.enabled = false;
-            msg1 = (SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer));
+            msg1 = (SpriteRenderer) GetComponent(typeof(SpriteRenderer));
             // Requires an object named MindReader_2_ plus the language suffix. The cast fails if
             // that object is missing.
             msg2 = (SpriteRenderer) GameObject.Find(RuntimeServices.op_Addition("MindReader_2_", lang)).GetComponent(typeof(SpriteRenderer));
-            ((SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer))).sprite = messages[0];
+            ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).sprite = messages[0];
             msg2.sprite = messages[1];
-            ((Component) Camera.main).audio.PlayOneShot(trainingClick);
-            ((Animator) ((Component) this).GetComponent(typeof(Animator))).SetInteger("Show", 1);
+            Camera.main.audio.PlayOneShot(trainingClick);
+            ((Animator) GetComponent(typeof(Animator))).SetInteger("Show", 1);
         }
     }
 
@@ -81,21 +81,20 @@ public class MindReader : MonoBehaviour
     {
         // The switch uses the value from click time. k can still change inside a case before the
         // OK_ checks below run.
-        int step = k;
-        switch (step)
+        switch (k)
         {
             // k is not incremented here, so when this click lands on OK_, the k == 0 branch below
             // runs in the same click.
             case 0:
             {
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
-                ((Component) Camera.main).audio.PlayOneShot(click);
+                Camera.main.audio.PlayOneShot(click);
                 break;
             }
             case 1:
             {
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
-                ((Component) Camera.main).audio.PlayOneShot(click);
+                Camera.main.audio.PlayOneShot(click);
                 // The blocker goes up before the first wait and comes down only after k++. A click
                 // during the box destruction therefore cannot start the sequence twice.
                 playingBlocker.enabled = true;
@@ -110,7 +109,7 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 msg1.sprite = messages[2];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 k++;
                 playingBlocker.enabled = false;
                 break;
@@ -120,14 +119,14 @@ public class MindReader : MonoBehaviour
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 msg2.sprite = messages[3];
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 k++;
                 break;
             }
             case 3:
             {
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
-                ((Component) Camera.main).audio.PlayOneShot(click);
+                Camera.main.audio.PlayOneShot(click);
                 // This moves k to 4. If the click was on OK_, the k == 4 branch below runs at once
                 // in the same click.
                 k++;
@@ -136,14 +135,14 @@ public class MindReader : MonoBehaviour
             case 5:
             {
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
-                ((Component) Camera.main).audio.PlayOneShot(click);
+                Camera.main.audio.PlayOneShot(click);
                 playingBlocker.enabled = true;
                 yield return new WaitForSeconds(0.33f);
                 DestroyBox(6);
                 yield return new WaitForSeconds(0.5f);
                 msg2.sprite = messages[5];
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 k++;
                 // The blocker stays up 0.3 s after the hint appears, so a fast second click does
                 // not skip the message.
@@ -154,14 +153,14 @@ public class MindReader : MonoBehaviour
             case 6:
             {
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
-                ((Component) Camera.main).audio.PlayOneShot(click);
+                Camera.main.audio.PlayOneShot(click);
                 playingBlocker.enabled = true;
                 yield return new WaitForSeconds(0.33f);
                 DestroyBox(11);
                 yield return new WaitForSeconds(0.5f);
                 msg1.sprite = messages[6];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 k++;
                 yield return new WaitForSeconds(0.3f);
                 playingBlocker.enabled = false;
@@ -172,7 +171,7 @@ public class MindReader : MonoBehaviour
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 msg2.sprite = messages[7];
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 k++;
                 break;
             }
@@ -181,14 +180,14 @@ public class MindReader : MonoBehaviour
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 msg1.sprite = messages[8];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 k++;
                 break;
             }
             case 9:
             {
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
-                ((Component) Camera.main).audio.PlayOneShot(click);
+                Camera.main.audio.PlayOneShot(click);
                 // This moves k to 10. On OK_ the k == 10 branch below runs in the same click.
                 k++;
                 break;
@@ -206,7 +205,7 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 msg1.sprite = messages[10];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 yield return new WaitForSeconds(msgDelay);
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
@@ -214,7 +213,7 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 msg2.sprite = messages[11];
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 yield return new WaitForSeconds(msgDelay);
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
@@ -222,7 +221,7 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 msg1.sprite = messages[12];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 yield return new WaitForSeconds(msgDelay);
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
@@ -230,7 +229,7 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 msg2.sprite = messages[13];
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 yield return new WaitForSeconds(msgDelay);
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
@@ -238,7 +237,7 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(0.5f);
                 msg1.sprite = messages[14];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 yield return new WaitForSeconds(msgDelay);
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
@@ -246,20 +245,20 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 msg2.sprite = messages[15];
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 yield return new WaitForSeconds(msgDelay);
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
                 msg1.sprite = messages[16];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 // This hint stays 0.5 s longer than the others: 1.7 s in total.
                 yield return new WaitForSeconds(msgDelay + 0.5f);
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
                 msg2.sprite = messages[17];
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 yield return new WaitForSeconds(msgDelay);
                 ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 0);
                 yield return new WaitForSeconds(0.33f);
@@ -267,7 +266,7 @@ public class MindReader : MonoBehaviour
                 yield return new WaitForSeconds(1.5f);
                 msg1.sprite = messages[18];
                 ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-                ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+                Camera.main.audio.PlayOneShot(trainingClick);
                 k++;
                 yield return new WaitForSeconds(0.3f);
                 playingBlocker.enabled = false;
@@ -286,43 +285,43 @@ public class MindReader : MonoBehaviour
         }
         // OK_ buttons advance the steps the switch does not handle: 0, 4 and 10. The name check
         // keeps message objects from triggering these branches.
-        if (((UnityEngine.Object) this).name == RuntimeServices.op_Addition("OK_", lang) && k == 0)
+        if (name == RuntimeServices.op_Addition("OK_", lang) && k == 0)
         {
             // The button is tinted gray for 0.15 s as press feedback, with input blocked for the
             // whole flash.
             playingBlocker.enabled = true;
-            ((SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer))).color = Color.gray;
+            ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color = Color.gray;
             yield return new WaitForSeconds(0.15f);
-            ((SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer))).color = Color.white;
+            ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color = Color.white;
             msg1.sprite = messages[3];
             ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-            ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+            Camera.main.audio.PlayOneShot(trainingClick);
             yield return new WaitForSeconds(0.3f);
             playingBlocker.enabled = false;
             k++;
         }
-        else if (((UnityEngine.Object) this).name == RuntimeServices.op_Addition("OK_", lang) && k == 4)
+        else if (name == RuntimeServices.op_Addition("OK_", lang) && k == 4)
         {
             playingBlocker.enabled = true;
-            ((SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer))).color = Color.gray;
+            ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color = Color.gray;
             yield return new WaitForSeconds(0.15f);
-            ((SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer))).color = Color.white;
+            ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color = Color.white;
             msg1.sprite = messages[4];
             ((Animator) msg1.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-            ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+            Camera.main.audio.PlayOneShot(trainingClick);
             k++;
             yield return new WaitForSeconds(0.3f);
             playingBlocker.enabled = false;
         }
-        else if (((UnityEngine.Object) this).name == RuntimeServices.op_Addition("OK_", lang) && k == 10)
+        else if (name == RuntimeServices.op_Addition("OK_", lang) && k == 10)
         {
             playingBlocker.enabled = true;
-            ((SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer))).color = Color.gray;
+            ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color = Color.gray;
             yield return new WaitForSeconds(0.15f);
-            ((SpriteRenderer) ((Component) this).GetComponent(typeof(SpriteRenderer))).color = Color.white;
+            ((SpriteRenderer) GetComponent(typeof(SpriteRenderer))).color = Color.white;
             msg2.sprite = messages[9];
             ((Animator) msg2.GetComponent(typeof(Animator))).SetInteger("Show", 1);
-            ((Component) Camera.main).audio.PlayOneShot(trainingClick);
+            Camera.main.audio.PlayOneShot(trainingClick);
             k++;
             yield return new WaitForSeconds(0.3f);
             playingBlocker.enabled = false;
@@ -338,21 +337,13 @@ public class MindReader : MonoBehaviour
         // The particle effect is placed at the box's position before the box is destroyed, so the
         // position can still be read.
         Transform destroyPart = ((Transform) UnityEngine.Object.Instantiate(destroyBoxParticles, boxes[boxNum].position, Quaternion.identity));
-        UnityEngine.Object.Destroy(((Component) boxes[boxNum]).gameObject);
+        UnityEngine.Object.Destroy(boxes[boxNum].gameObject);
         // The particle object is removed after 1 s so that spawned effects do not accumulate.
-        UnityEngine.Object.Destroy(((Component) destroyPart).gameObject, 1f);
-        ((Component) Camera.main).audio.PlayOneShot(destroySnd);
+        UnityEngine.Object.Destroy(destroyPart.gameObject, 1f);
+        Camera.main.audio.PlayOneShot(destroySnd);
     }
 
     public virtual void Main()
-    {
-    }
-
-    public MindReader()
-    {
-    }
-
-    static MindReader()
     {
     }
 }

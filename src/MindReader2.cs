@@ -66,8 +66,8 @@ public class MindReader2 : MonoBehaviour
                 ((Animator)transform.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Card", i), "/Card")).GetComponent(typeof(Animator))).SetInteger("Animate", 1);
                 yield return new WaitForSeconds(0.5f);
             }
-            ((SpriteRenderer)((GameObject)GameObject.Find("OK")).GetComponent(typeof(SpriteRenderer))).enabled = true;
-            ((GameObject)GameObject.Find("OK")).collider2D.enabled = true;
+            ((SpriteRenderer)GameObject.Find("OK").GetComponent(typeof(SpriteRenderer))).enabled = true;
+            GameObject.Find("OK").collider2D.enabled = true;
             // OK only responds after every card has been animated.
             selectCard = true;
         }
