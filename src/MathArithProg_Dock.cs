@@ -33,12 +33,12 @@ public class MathArithProg_Dock : UnityEngine.MonoBehaviour
 
     public void Start()
     {
-        mathArithProgress = (MathArithProgress)((UnityEngine.GameObject)UnityEngine.GameObject.Find("MathArithProgress")).GetComponent(typeof(MathArithProgress));
-        dockBGEff = ((UnityEngine.GameObject)UnityEngine.GameObject.Find("DockBG_Eff")).transform;
-        correct = (UnityEngine.Animator)((UnityEngine.GameObject)UnityEngine.GameObject.Find("Correct")).GetComponent(typeof(UnityEngine.Animator));
-        incorrect = (UnityEngine.Animator)((UnityEngine.GameObject)UnityEngine.GameObject.Find("Incorrect")).GetComponent(typeof(UnityEngine.Animator));
-        root = ((UnityEngine.Component)this).transform.root;
-        playingBlocker = ((UnityEngine.GameObject)UnityEngine.GameObject.Find("PlayingBlocker")).collider;
+        mathArithProgress = (MathArithProgress)UnityEngine.GameObject.Find("MathArithProgress").GetComponent(typeof(MathArithProgress));
+        dockBGEff = UnityEngine.GameObject.Find("DockBG_Eff").transform;
+        correct = (UnityEngine.Animator)UnityEngine.GameObject.Find("Correct").GetComponent(typeof(UnityEngine.Animator));
+        incorrect = (UnityEngine.Animator)UnityEngine.GameObject.Find("Incorrect").GetComponent(typeof(UnityEngine.Animator));
+        root = transform.root;
+        playingBlocker = UnityEngine.GameObject.Find("PlayingBlocker").collider;
     }
 
     /// <summary>
@@ -47,12 +47,12 @@ public class MathArithProg_Dock : UnityEngine.MonoBehaviour
     /// </summary>
     public System.Collections.IEnumerator OnMouseDown()
     {
-        ((UnityEngine.Behaviour)((UnityEngine.Component)this).collider2D).enabled = false;
+        collider2D.enabled = false;
         // The tile's shown text is parsed and compared with num, the value expected next. A tile
         // whose text is not a number fails the check and counts as a wrong tap.
-        if (UnityBuiltins.parseInt(((UnityEngine.TextMesh)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.TextMesh))).text) == num)
+        if (UnityBuiltins.parseInt(((UnityEngine.TextMesh)GetComponent(typeof(UnityEngine.TextMesh))).text) == num)
         {
-            ((UnityEngine.SpriteRenderer)((UnityEngine.Component)root).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = mathArithProgress.clicked;
+            ((UnityEngine.SpriteRenderer)root.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = mathArithProgress.clicked;
             // The highlight effect follows the tapped tile. Vector3 is a struct, so each axis is
             // copied, changed and written back.
             UnityEngine.Vector3 effPosition = dockBGEff.position;
@@ -61,7 +61,7 @@ public class MathArithProg_Dock : UnityEngine.MonoBehaviour
             effPosition = dockBGEff.position;
             effPosition.y = root.position.y;
             dockBGEff.position = effPosition;
-            ((PLevels)((UnityEngine.GameObject)UnityEngine.GameObject.Find("pLevels")).GetComponent(typeof(PLevels))).PlayDockCorrectSnd();
+            ((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).PlayDockCorrectSnd();
             // maxNum is the last value in the sequence, so reaching it ends the round. Until then
             // num only moves forward by route.
             if (num == maxNum)
@@ -69,17 +69,17 @@ public class MathArithProg_Dock : UnityEngine.MonoBehaviour
                 // The blocker collider covers the grid during feedback, so no taps land while the
                 // round is being reset.
                 playingBlocker.enabled = true;
-                StartCoroutine_Auto(((PLevels)((UnityEngine.GameObject)UnityEngine.GameObject.Find("pLevels")).GetComponent(typeof(PLevels))).UpdateScore("Correct"));
+                StartCoroutine_Auto(((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
                 correct.SetInteger("Show", 1);
                 yield return new UnityEngine.WaitForSeconds(0.33f);
                 // Grading uses time since the round started. If answerDegreesTime is {2,4} and the
                 // run had 3 steps, the scaled limits are 6 and 12 seconds, so a 7 second run is
                 // Slow. Both checks use "not greater", so a time exactly on a limit gets the
                 // quicker grade.
-                if (!(UnityEngine.Time.time - mathArithProgress.test_StartTime > mathArithProgress.answerDegreesTime[0])) correctDegree = (UnityEngine.SpriteRenderer)((UnityEngine.Component)((UnityEngine.Transform)((UnityEngine.Component)correct).transform.Find("Quick"))).GetComponent(typeof(UnityEngine.SpriteRenderer)); else if (!(UnityEngine.Time.time - mathArithProgress.test_StartTime > mathArithProgress.answerDegreesTime[1])) correctDegree = (UnityEngine.SpriteRenderer)((UnityEngine.Component)((UnityEngine.Transform)((UnityEngine.Component)correct).transform.Find("Slow"))).GetComponent(typeof(UnityEngine.SpriteRenderer)); else correctDegree = (UnityEngine.SpriteRenderer)((UnityEngine.Component)((UnityEngine.Transform)((UnityEngine.Component)correct).transform.Find("VerySlow"))).GetComponent(typeof(UnityEngine.SpriteRenderer));
-                ((UnityEngine.Renderer)correctDegree).enabled = true;
+                if (!(UnityEngine.Time.time - mathArithProgress.test_StartTime > mathArithProgress.answerDegreesTime[0])) correctDegree = (UnityEngine.SpriteRenderer)correct.transform.Find("Quick").GetComponent(typeof(UnityEngine.SpriteRenderer)); else if (!(UnityEngine.Time.time - mathArithProgress.test_StartTime > mathArithProgress.answerDegreesTime[1])) correctDegree = (UnityEngine.SpriteRenderer)correct.transform.Find("Slow").GetComponent(typeof(UnityEngine.SpriteRenderer)); else correctDegree = (UnityEngine.SpriteRenderer)correct.transform.Find("VerySlow").GetComponent(typeof(UnityEngine.SpriteRenderer));
+                correctDegree.enabled = true;
                 yield return new UnityEngine.WaitForSeconds(1f);
-                ((UnityEngine.Renderer)correctDegree).enabled = false;
+                correctDegree.enabled = false;
                 correct.SetInteger("Show", 0);
                 yield return new UnityEngine.WaitForSeconds(0.33f);
                 // Tiles must be restored before NewTest rebuilds the grid, because NewTest
@@ -94,9 +94,9 @@ public class MathArithProg_Dock : UnityEngine.MonoBehaviour
         {
             // A wrong tap ends the round immediately with no retry. The same reset and new-round
             // sequence as a finished round follows.
-            StartCoroutine_Auto(((PLevels)((UnityEngine.GameObject)UnityEngine.GameObject.Find("pLevels")).GetComponent(typeof(PLevels))).UpdateScore("Incorrect"));
+            StartCoroutine_Auto(((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Incorrect"));
             playingBlocker.enabled = true;
-            ((UnityEngine.SpriteRenderer)((UnityEngine.Component)root).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = mathArithProgress.wrong;
+            ((UnityEngine.SpriteRenderer)root.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = mathArithProgress.wrong;
             incorrect.SetInteger("Show", 1);
             yield return new UnityEngine.WaitForSeconds(0.33f);
             UnityEngine.Handheld.Vibrate();
@@ -115,14 +115,14 @@ public class MathArithProg_Dock : UnityEngine.MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        UnityEngine.Transform up;
+        UnityEngine.Transform dock;
         int index = 0;
         UnityEngine.Transform[] allDocks = mathArithProgress.docks;
-        for (int count = ((System.Array)allDocks).Length; index < count; ++index)
+        for (int count = allDocks.Length; index < count; ++index)
         {
-            up = allDocks[index];
-            ((UnityEngine.SpriteRenderer)((UnityEngine.Component)((UnityEngine.Component)up).transform.root).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = mathArithProgress.normal;
-            ((UnityEngine.Behaviour)((UnityEngine.Component)up).collider2D).enabled = true;
+            dock = allDocks[index];
+            ((UnityEngine.SpriteRenderer)dock.transform.root.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = mathArithProgress.normal;
+            dock.collider2D.enabled = true;
         }
     }
 }

@@ -70,19 +70,19 @@ public class MathArithProgress : UnityEngine.MonoBehaviour
 
     public System.Collections.IEnumerator Start()
     {
-        lang = !((bool)UnityEngine.GameObject.Find("InArabic")) ? "Eng" : "Ar";
-        subject = (UnityEngine.TextMesh)((UnityEngine.GameObject)UnityEngine.GameObject.Find("Subject_" + lang + "/Subject")).GetComponent(typeof(UnityEngine.TextMesh));
-        mathArithProg_dock = (MathArithProg_Dock)((UnityEngine.Component)((UnityEngine.Transform)((UnityEngine.GameObject)UnityEngine.GameObject.Find("Dock")).transform.Find("DockTxt_9"))).GetComponent(typeof(MathArithProg_Dock));
-        dockBGEff = ((UnityEngine.GameObject)UnityEngine.GameObject.Find("DockBG_Eff")).transform;
-        playingBlocker = ((UnityEngine.GameObject)UnityEngine.GameObject.Find("PlayingBlocker")).collider;
+        lang = !UnityEngine.GameObject.Find("InArabic") ? "Eng" : "Ar";
+        subject = (UnityEngine.TextMesh)UnityEngine.GameObject.Find("Subject_" + lang + "/Subject").GetComponent(typeof(UnityEngine.TextMesh));
+        mathArithProg_dock = (MathArithProg_Dock)UnityEngine.GameObject.Find("Dock").transform.Find("DockTxt_9").GetComponent(typeof(MathArithProg_Dock));
+        dockBGEff = UnityEngine.GameObject.Find("DockBG_Eff").transform;
+        playingBlocker = UnityEngine.GameObject.Find("PlayingBlocker").collider;
         i = 0;
         // The inspector values are copied before any round scales them, so every round can start
         // again from the same base.
-        for (; i < ((System.Array)answerDegreesTime).Length; ++i) answerDegreesTime_default.Push((System.Object)answerDegreesTime[i]);
+        for (; i < answerDegreesTime.Length; ++i) answerDegreesTime_default.Push(answerDegreesTime[i]);
         yield return new UnityEngine.WaitForSeconds(2f);
         playingBlocker.enabled = false;
         yield return StartCoroutine_Auto(NewTest());
-        ((PLevels)((UnityEngine.GameObject)UnityEngine.GameObject.Find("pLevels")).GetComponent(typeof(PLevels))).SetTimer();
+        ((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SetTimer();
     }
 
     public System.Collections.IEnumerator NewTest()
@@ -92,7 +92,7 @@ public class MathArithProgress : UnityEngine.MonoBehaviour
         i = 0;
         // Restore the base limits first. Otherwise the scaling at the end of the round would
         // multiply on top of the previous round's scaling.
-        for (; i < ((System.Array)answerDegreesTime).Length; ++i) answerDegreesTime[i] = ((System.Single)answerDegreesTime_default[i]);
+        for (; i < answerDegreesTime.Length; ++i) answerDegreesTime[i] = ((System.Single)answerDegreesTime_default[i]);
         // Random.Range with integers excludes the upper bound, so the step is -9 to 9 and zero is
         // redrawn.
         route = UnityEngine.Random.Range(-9, 10);
@@ -112,22 +112,22 @@ public class MathArithProgress : UnityEngine.MonoBehaviour
             subject.text = !(lang == "Ar") ? "Calculate the route " + route : "احسب المسلك " + route;
             while (startNum + route * pCount < 1) startNum = UnityEngine.Random.Range(6, 95);
         }
-        start = (UnityEngine.Transform)docks[UnityEngine.Random.Range(0, ((System.Array)docks).Length)];
-        ((UnityEngine.TextMesh)((UnityEngine.Component)start).GetComponent(typeof(UnityEngine.TextMesh))).text = startNum + string.Empty;
-        ((UnityEngine.SpriteRenderer)((UnityEngine.Component)start.root).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = clicked;
-        ((UnityEngine.Behaviour)((UnityEngine.Component)start).collider2D).enabled = false;
+        start = docks[UnityEngine.Random.Range(0, docks.Length)];
+        ((UnityEngine.TextMesh)start.GetComponent(typeof(UnityEngine.TextMesh))).text = startNum + string.Empty;
+        ((UnityEngine.SpriteRenderer)start.root.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = clicked;
+        start.collider2D.enabled = false;
         UnityEngine.Vector3 effPosition = dockBGEff.position;
         effPosition.x = start.root.position.x;
         dockBGEff.position = effPosition;
         effPosition = dockBGEff.position;
         effPosition.y = start.root.position.y;
         dockBGEff.position = effPosition;
-        pDocks.Push((System.Object)start);
-        nums.Push((System.Object)startNum);
+        pDocks.Push(start);
+        nums.Push(startNum);
         num = startNum;
         // The path is built as a random walk over grid neighbours, and a tile already on the path
         // is never visited again.
-        SetCloserDocks(((UnityEngine.Object)start).name);
+        SetCloserDocks(start.name);
         i = 0;
         while (i < pCount)
         {
@@ -143,10 +143,10 @@ public class MathArithProgress : UnityEngine.MonoBehaviour
                 num += route;
                 dock = (UnityEngine.Transform)closerDocks[UnityEngine.Random.Range(0, closerDocks.length)];
                 while (((System.Collections.IList)pDocks).Contains(dock)) dock = (UnityEngine.Transform)closerDocks[UnityEngine.Random.Range(0, closerDocks.length)];
-                ((UnityEngine.TextMesh)((UnityEngine.Component)dock).GetComponent(typeof(UnityEngine.TextMesh))).text = num + string.Empty;
-                pDocks.Push((System.Object)dock);
-                nums.Push((System.Object)num);
-                SetCloserDocks(((UnityEngine.Object)dock).name);
+                ((UnityEngine.TextMesh)dock.GetComponent(typeof(UnityEngine.TextMesh))).text = num + string.Empty;
+                pDocks.Push(dock);
+                nums.Push(num);
+                SetCloserDocks(dock.name);
             }
             else
             {
@@ -159,17 +159,17 @@ public class MathArithProgress : UnityEngine.MonoBehaviour
             ++i;
         }
         i = 0;
-        for (; i < ((System.Array)docks).Length; ++i) if (!((System.Collections.IList)pDocks).Contains(docks[i]))
+        for (; i < docks.Length; ++i) if (!((System.Collections.IList)pDocks).Contains(docks[i]))
             {
                 // Distractor values are 1..98 and avoid every value already on the path, so only
                 // one tile per step can match the expected number. Two distractors may still share
                 // a value.
                 int rnd = UnityEngine.Random.Range(1, 99);
                 while (((System.Collections.IList)nums).Contains(rnd)) rnd = UnityEngine.Random.Range(1, 99);
-                ((UnityEngine.TextMesh)((UnityEngine.Component)docks[i]).GetComponent(typeof(UnityEngine.TextMesh))).text = rnd + string.Empty;
+                ((UnityEngine.TextMesh)docks[i].GetComponent(typeof(UnityEngine.TextMesh))).text = rnd + string.Empty;
             }
         i = 0;
-        for (; i < ((System.Array)answerDegreesTime).Length; ++i) answerDegreesTime[i] = answerDegreesTime[i] * pCount;
+        for (; i < answerDegreesTime.Length; ++i) answerDegreesTime[i] = answerDegreesTime[i] * pCount;
         MathArithProg_Dock.route = route;
         // The start tile is pre-filled and not clickable, so the first expected tap is startNum +
         // route. maxNum is the last value placed.
@@ -178,7 +178,7 @@ public class MathArithProgress : UnityEngine.MonoBehaviour
         yield return new UnityEngine.WaitForSeconds(0.15f);
         // The timer starts after the short pause, so grading counts from when the grid is ready.
         test_StartTime = UnityEngine.Time.time;
-        ((UnityEngine.Component)UnityEngine.Camera.main).audio.PlayOneShot(((GameCompleted)((UnityEngine.GameObject)UnityEngine.GameObject.Find("GameCompleted")).GetComponent(typeof(GameCompleted))).trainingClick);
+        UnityEngine.Camera.main.audio.PlayOneShot(((GameCompleted)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).trainingClick);
     }
 
     /// <summary>
@@ -189,57 +189,56 @@ public class MathArithProgress : UnityEngine.MonoBehaviour
     public void SetCloserDocks(string dockName)
     {
         closerDocks.Clear();
-        System.String selectedDock = dockName;
-        if (selectedDock == "DockTxt_1")
+        if (dockName == "DockTxt_1")
         {
-            closerDocks.Push((System.Object)docks[1]);
-            closerDocks.Push((System.Object)docks[3]);
+            closerDocks.Push(docks[1]);
+            closerDocks.Push(docks[3]);
         }
-        else if (selectedDock == "DockTxt_2")
+        else if (dockName == "DockTxt_2")
         {
-            closerDocks.Push((System.Object)docks[0]);
-            closerDocks.Push((System.Object)docks[2]);
-            closerDocks.Push((System.Object)docks[4]);
+            closerDocks.Push(docks[0]);
+            closerDocks.Push(docks[2]);
+            closerDocks.Push(docks[4]);
         }
-        else if (selectedDock == "DockTxt_3")
+        else if (dockName == "DockTxt_3")
         {
-            closerDocks.Push((System.Object)docks[1]);
-            closerDocks.Push((System.Object)docks[5]);
+            closerDocks.Push(docks[1]);
+            closerDocks.Push(docks[5]);
         }
-        else if (selectedDock == "DockTxt_4")
+        else if (dockName == "DockTxt_4")
         {
-            closerDocks.Push((System.Object)docks[0]);
-            closerDocks.Push((System.Object)docks[4]);
-            closerDocks.Push((System.Object)docks[6]);
+            closerDocks.Push(docks[0]);
+            closerDocks.Push(docks[4]);
+            closerDocks.Push(docks[6]);
         }
-        else if (selectedDock == "DockTxt_5")
+        else if (dockName == "DockTxt_5")
         {
-            closerDocks.Push((System.Object)docks[1]);
-            closerDocks.Push((System.Object)docks[3]);
-            closerDocks.Push((System.Object)docks[5]);
-            closerDocks.Push((System.Object)docks[7]);
+            closerDocks.Push(docks[1]);
+            closerDocks.Push(docks[3]);
+            closerDocks.Push(docks[5]);
+            closerDocks.Push(docks[7]);
         }
-        else if (selectedDock == "DockTxt_6")
+        else if (dockName == "DockTxt_6")
         {
-            closerDocks.Push((System.Object)docks[2]);
-            closerDocks.Push((System.Object)docks[4]);
-            closerDocks.Push((System.Object)docks[8]);
+            closerDocks.Push(docks[2]);
+            closerDocks.Push(docks[4]);
+            closerDocks.Push(docks[8]);
         }
-        else if (selectedDock == "DockTxt_7")
+        else if (dockName == "DockTxt_7")
         {
-            closerDocks.Push((System.Object)docks[3]);
-            closerDocks.Push((System.Object)docks[7]);
+            closerDocks.Push(docks[3]);
+            closerDocks.Push(docks[7]);
         }
-        else if (selectedDock == "DockTxt_8")
+        else if (dockName == "DockTxt_8")
         {
-            closerDocks.Push((System.Object)docks[4]);
-            closerDocks.Push((System.Object)docks[6]);
-            closerDocks.Push((System.Object)docks[8]);
+            closerDocks.Push(docks[4]);
+            closerDocks.Push(docks[6]);
+            closerDocks.Push(docks[8]);
         }
-        else if (selectedDock == "DockTxt_9")
+        else if (dockName == "DockTxt_9")
         {
-            closerDocks.Push((System.Object)docks[5]);
-            closerDocks.Push((System.Object)docks[7]);
+            closerDocks.Push(docks[5]);
+            closerDocks.Push(docks[7]);
         }
     }
 }
