@@ -32,22 +32,22 @@ public class MissingTile_Choice : UnityEngine.MonoBehaviour
 
     public System.Collections.IEnumerator OnMouseDown()
     {
-        if (Boo.Lang.Runtime.RuntimeServices.op_Member((object)this.rend.sprite, (System.Collections.IList)pDocks))
+        if (Boo.Lang.Runtime.RuntimeServices.op_Member(this.rend.sprite, pDocks))
         {
             // Disabling the collider at once keeps a second quick tap from passing the check too.
-            ((UnityEngine.Behaviour)this.GetComponent<UnityEngine.Collider2D>()).enabled = false;
+            this.GetComponent<UnityEngine.Collider2D>().enabled = false;
             StartCoroutine_Auto(((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).UpdateScore("Correct"));
             this.bg.color = UnityEngine.Color.green;
-            yield return (object)new UnityEngine.WaitForSeconds(0.07f);
+            yield return new UnityEngine.WaitForSeconds(0.07f);
             this.bg.color = UnityEngine.Color.black;
-            ((UnityEngine.SpriteRenderer)this.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null;
-            ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.transform.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
+            ((UnityEngine.SpriteRenderer)this.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+            ((UnityEngine.SpriteRenderer)this.transform.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
             if (MissingTile_Choice.k == MissingTile_Choice.pDocks.length)
             {
                 this.playingBlocker.enabled = true;
                 MissingTile_Choice.k = 1;
                 this.correct.SetInteger("Show", 1);
-                yield return (object)new UnityEngine.WaitForSeconds(0.33f);
+                yield return new UnityEngine.WaitForSeconds(0.33f);
                 if (!(UnityEngine.Time.time - this.missingTile.test_StartTime > this.missingTile.answerDegreesTime[0]))
                     this.correctDegree = (UnityEngine.SpriteRenderer)this.correct.transform.Find("Quick").GetComponent(typeof(UnityEngine.SpriteRenderer));
                 else if (!(UnityEngine.Time.time - this.missingTile.test_StartTime > this.missingTile.answerDegreesTime[1]))
@@ -55,10 +55,10 @@ public class MissingTile_Choice : UnityEngine.MonoBehaviour
                 else
                     this.correctDegree = (UnityEngine.SpriteRenderer)this.correct.transform.Find("VerySlow").GetComponent(typeof(UnityEngine.SpriteRenderer));
                 this.correctDegree.enabled = true;
-                yield return (object)new UnityEngine.WaitForSeconds(1f);
+                yield return new UnityEngine.WaitForSeconds(1f);
                 this.correctDegree.enabled = false;
                 this.correct.SetInteger("Show", 0);
-                yield return (object)new UnityEngine.WaitForSeconds(0.33f);
+                yield return new UnityEngine.WaitForSeconds(0.33f);
                 yield return StartCoroutine_Auto(this.missingTile.NewTest());
             }
             else
@@ -70,14 +70,14 @@ public class MissingTile_Choice : UnityEngine.MonoBehaviour
             this.playingBlocker.enabled = true;
             MissingTile_Choice.k = 1;
             this.bg.color = UnityEngine.Color.red;
-            yield return (object)new UnityEngine.WaitForSeconds(0.07f);
+            yield return new UnityEngine.WaitForSeconds(0.07f);
             this.bg.color = UnityEngine.Color.black;
             this.incorrect.SetInteger("Show", 1);
-            yield return (object)new UnityEngine.WaitForSeconds(0.33f);
+            yield return new UnityEngine.WaitForSeconds(0.33f);
             UnityEngine.Handheld.Vibrate();
-            yield return (object)new UnityEngine.WaitForSeconds(1f);
+            yield return new UnityEngine.WaitForSeconds(1f);
             this.incorrect.SetInteger("Show", 0);
-            yield return (object)new UnityEngine.WaitForSeconds(0.33f);
+            yield return new UnityEngine.WaitForSeconds(0.33f);
             yield return StartCoroutine_Auto(this.missingTile.NewTest());
         }
     }

@@ -36,12 +36,12 @@ public class Mosaic : UnityEngine.MonoBehaviour
         this.playingBlocker = UnityEngine.GameObject.Find("PlayingBlocker").GetComponent<UnityEngine.Collider>();
         this.mosaic_Choice = (Mosaic_Choice)this.choices.Find("Choices_2/Choice_1").GetComponent(typeof(Mosaic_Choice));
         this.i = 0;
-        while (this.i < ((System.Array)this.answerDegreesTime).Length)
+        while (this.i < this.answerDegreesTime.Length)
         {
-            this.answerDegreesTime_default.Push((object)this.answerDegreesTime[this.i]);
+            this.answerDegreesTime_default.Push(this.answerDegreesTime[this.i]);
             ++this.i;
         }
-        yield return (object)new UnityEngine.WaitForSeconds(1.5f);
+        yield return new UnityEngine.WaitForSeconds(1.5f);
         UnityEngine.GameObject.Find("PlayingBlocker").GetComponent<UnityEngine.Collider>().enabled = false;
         yield return StartCoroutine_Auto(this.NewTest());
         ((PLevels)UnityEngine.GameObject.Find("pLevels").GetComponent(typeof(PLevels))).SetTimer();
@@ -63,28 +63,28 @@ public class Mosaic : UnityEngine.MonoBehaviour
         this.i = 1;
         while (this.i <= this.r)
         {
-            this.sprite = this.sprites[UnityEngine.Random.Range(0, ((System.Array)this.sprites).Length)];
-            this.pDocks.Push((object)this.sprite);
-            ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", (object)this.r), "/Docks_"), (object)this.r), "_"), (object)this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
+            this.sprite = this.sprites[UnityEngine.Random.Range(0, this.sprites.Length)];
+            this.pDocks.Push(this.sprite);
+            ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", this.r), "/Docks_"), this.r), "_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprite;
             ++this.i;
         }
-        ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", (object)this.r), "/Docks"), (object)this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
-        ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", (object)this.r), "/Docks"), (object)this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
-        ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", (object)this.r), "/Docks_"), (object)this.r), "_1")).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.unknown;
+        ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", this.r), "/Docks"), this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
+        ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", this.r), "/Docks"), this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
+        ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", this.r), "/Docks_"), this.r), "_1")).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.unknown;
         ((UnityEngine.Animator)this.docks.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
         this.SetChoices();
-        yield return (object)new UnityEngine.WaitForSeconds(0.33f);
+        yield return new UnityEngine.WaitForSeconds(0.33f);
         ((UnityEngine.Animator)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 1);
         UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesShow);
         Mosaic_Choice.pDocks = this.pDocks;
         Mosaic_Choice.unknown = this.unknown;
         this.i = 0;
-        while (this.i < ((System.Array)this.answerDegreesTime).Length)
+        while (this.i < this.answerDegreesTime.Length)
         {
-            this.answerDegreesTime[this.i] = this.answerDegreesTime[this.i] * (float)this.pDocks.length;
+            this.answerDegreesTime[this.i] = this.answerDegreesTime[this.i] * this.pDocks.length;
             ++this.i;
         }
-        yield return (object)new UnityEngine.WaitForSeconds(0.417f);
+        yield return new UnityEngine.WaitForSeconds(0.417f);
         this.playingBlocker.enabled = false;
         this.test_StartTime = UnityEngine.Time.time;
     }
@@ -94,21 +94,20 @@ public class Mosaic : UnityEngine.MonoBehaviour
         this.i = 0;
         while (this.i < this.pDocks.length)
         {
-            this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", (object)this.r), "/Choice_"), (object)UnityEngine.Random.Range(1, this.r + 1)));
-            while (Boo.Lang.Runtime.RuntimeServices.op_Member((object)((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite, (System.Collections.IList)this.pDocks))
-                this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", (object)this.r), "/Choice_"), (object)UnityEngine.Random.Range(1, this.r + 1)));
+            this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.r), "/Choice_"), UnityEngine.Random.Range(1, this.r + 1)));
+            while (Boo.Lang.Runtime.RuntimeServices.op_Member(((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite, this.pDocks))
+                this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.r), "/Choice_"), UnityEngine.Random.Range(1, this.r + 1)));
             UnityEngine.SpriteRenderer spriteRenderer = (UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer));
-            object obj = (object)this.pDocks[this.i];
+            object obj = this.pDocks[this.i];
             if (!(obj is UnityEngine.Sprite))
-                obj = (object)Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.Sprite));
+                obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.Sprite));
             spriteRenderer.sprite = (UnityEngine.Sprite)obj;
-            ((UnityEngine.Behaviour)this.choice.GetComponent<UnityEngine.Collider2D>()).enabled = true;
-            ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
+            this.choice.GetComponent<UnityEngine.Collider2D>().enabled = true;
+            ((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = true;
             ++this.i;
         }
-        float num = (float)this.r * 0.59f;
         UnityEngine.Vector3 vector3 = this.choices.Find("Choices_BG").localScale;
-        vector3.x = num;
+        vector3.x = this.r * 0.59f;
         this.choices.Find("Choices_BG").localScale = vector3;
     }
 
@@ -117,40 +116,40 @@ public class Mosaic : UnityEngine.MonoBehaviour
         ((UnityEngine.Animator)this.docks.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
         ((UnityEngine.Animator)this.choices.GetComponent(typeof(UnityEngine.Animator))).SetInteger("Show", 0);
         UnityEngine.Camera.main.GetComponent<UnityEngine.AudioSource>().PlayOneShot(((GameCompleted)UnityEngine.GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted))).choicesHide);
-        yield return (object)new UnityEngine.WaitForSeconds(0.33f);
+        yield return new UnityEngine.WaitForSeconds(0.33f);
         this.i = 0;
         while (this.i < this.pDocks.length)
         {
-            this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", (object)this.r), "/Choice_"), (object)(this.i + 1)));
-            ((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null;
-            ((UnityEngine.Behaviour)this.choice.GetComponent<UnityEngine.Collider2D>()).enabled = false;
-            ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
+            this.choice = this.choices.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Choices_", this.r), "/Choice_"), this.i + 1));
+            ((UnityEngine.SpriteRenderer)this.choice.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+            this.choice.GetComponent<UnityEngine.Collider2D>().enabled = false;
+            ((UnityEngine.SpriteRenderer)this.choice.Find("BG").GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
             ++this.i;
         }
-        ((System.Collections.CollectionBase)this.pDocks).Clear();
+        this.pDocks.Clear();
         if (this.r != 0)
         {
             this.i = 1;
             while (this.i <= this.r)
             {
-                ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", (object)this.r), "/Docks_"), (object)this.r), "_"), (object)this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null;
+                ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", this.r), "/Docks_"), this.r), "_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
                 ++this.i;
             }
-            ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", (object)this.r), "/Docks"), (object)this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
+            ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Docks/Docks", this.r), "/Docks"), this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
             this.i = 1;
             while (this.i <= this.r)
             {
-                ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", (object)this.r), "/Docks_"), (object)this.r), "_"), (object)this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)null;
+                ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", this.r), "/Docks_"), this.r), "_"), this.i)).GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
                 ++this.i;
             }
-            ((UnityEngine.Renderer)(UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", (object)this.r), "/Docks"), (object)this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
+            ((UnityEngine.SpriteRenderer)this.docks.Find(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("pDocks/Docks", this.r), "/Docks"), this.r), "_BG")).GetComponent(typeof(UnityEngine.SpriteRenderer))).enabled = false;
         }
         this.i = 0;
-        while (this.i < ((System.Array)this.answerDegreesTime).Length)
+        while (this.i < this.answerDegreesTime.Length)
         {
-            this.answerDegreesTime[this.i] = (float)Boo.Lang.Runtime.RuntimeServices.UnboxSingle((object)this.answerDegreesTime_default[this.i]);
+            this.answerDegreesTime[this.i] = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.answerDegreesTime_default[this.i]);
             ++this.i;
         }
-        yield return (object)new UnityEngine.WaitForSeconds(0.5f);
+        yield return new UnityEngine.WaitForSeconds(0.5f);
     }
 }

@@ -16,12 +16,12 @@ SpriteRenderer rend;
 Transform docks;
 public virtual void  Start (){
 	k = 0;
-	correct = ((Transform)GameObject.Find ("Correct").GetComponent(typeof(Transform))).GetComponent<Animator>();
-	incorrect = ((Transform)GameObject.Find ("Incorrect").GetComponent(typeof(Transform))).GetComponent<Animator>();
-	playingBlocker = ((Transform)GameObject.Find ("PlayingBlocker").GetComponent(typeof(Transform))).collider;
-	mosaic = ((Transform)GameObject.Find ("Mosaic").GetComponent(typeof(Transform))).GetComponent<Mosaic>();
+	correct = GameObject.Find ("Correct").GetComponent<Animator>();
+	incorrect = GameObject.Find ("Incorrect").GetComponent<Animator>();
+	playingBlocker = GameObject.Find ("PlayingBlocker").collider;
+	mosaic = GameObject.Find ("Mosaic").GetComponent<Mosaic>();
 	docks = GameObject.Find ("Docks").transform;
-	bg = ((Transform)transform.Find ("BG").GetComponent(typeof(Transform))).GetComponent<SpriteRenderer>();
+	bg = transform.Find ("BG").GetComponent<SpriteRenderer>();
 	rend = GetComponent<SpriteRenderer>();
 }
 /// <summary>
@@ -31,7 +31,7 @@ public virtual void  Start (){
 public virtual IEnumerator OnMouseDown (){
 	if ((rend.sprite == (Sprite)pDocks [k])){
 		// Disabling the collider at once keeps a second quick tap from passing the check too.
-		((Collider2D)collider2D).enabled = false;
+		collider2D.enabled = false;
 		StartCoroutine ( ((PLevels)GameObject.Find ("pLevels").GetComponent(typeof(PLevels))).UpdateScore ("Correct"));
 		bg.color = Color.green;
 		yield return new WaitForSeconds(0.07f);
