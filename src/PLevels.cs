@@ -12,24 +12,24 @@ public class PLevels : MonoBehaviour
 {
 	public UnityScript.Lang.Array pLevels = new UnityScript.Lang.Array();
 	public UnityScript.Lang.Array targetedLvlsScore = new UnityScript.Lang.Array();
-	public int levelsTiming = (int)0;
-	public int currentLevel = (int)0;
+	public int levelsTiming = 0;
+	public int currentLevel = 0;
 	public int[] lvlsScore;
-	public AudioClip timeOut = (AudioClip)null;
-	public AudioClip correctAnswer = (AudioClip)null;
+	public AudioClip timeOut = null;
+	public AudioClip correctAnswer = null;
 	public AudioClip[] wrongAnswer;
-	public AudioClip dockCorrectSnd = (AudioClip)null;
-	private TextMesh time = (TextMesh)null;
-	private int t = (int)0;
-	private SpriteRenderer bg = (SpriteRenderer)null;
+	public AudioClip dockCorrectSnd = null;
+	private TextMesh time = null;
+	private int t = 0;
+	private SpriteRenderer bg = null;
 	private bool state = false;
 	private bool timing = false;
-	private float lvlStarTime = (float)0;
-	private int lvlScoreInc = (int)0;
+	private float lvlStarTime = 0;
+	private int lvlScoreInc = 0;
 	private string[] levelsNames;
 	private int[] lvlsTargetedScore;
 	private int[] lvlsScoreInc;
-	private int i = (int)0;
+	private int i = 0;
 	[System.NonSerialized]
 	public static bool training;
 	private bool state2 = true;
@@ -95,8 +95,7 @@ public class PLevels : MonoBehaviour
 	}
 	public virtual void SetTimerPos(string pos)
 	{
-		string _switch2 = pos;
-		switch (_switch2)
+		switch (pos)
 		{
 			case "BottomLeft":
 				{
@@ -154,7 +153,7 @@ public class PLevels : MonoBehaviour
 			// A wrong answer takes the level increment less two and the score is floored at zero,
 			// e.g. increment 10 on score 5 gives 0.
 			lvlsScore[currentLevel] = lvlsScore[currentLevel] - (lvlScoreInc - 2);
-			lvlsScore[currentLevel] = Mathf.Max(lvlsScore[currentLevel],(int)0);
+			lvlsScore[currentLevel] = Mathf.Max(lvlsScore[currentLevel],0);
 			yield return new WaitForSeconds(f);
 			Camera.main.audio.PlayOneShot(wrongAnswer[UnityEngine.Random.Range(0,wrongAnswer.Length)]);
 		}
@@ -163,7 +162,7 @@ public class PLevels : MonoBehaviour
 	{
 		// Score is stored under the scene name, the same key GetTargetedScoreForLevel matches on.
 		PlayerPrefs.SetInt(Application.loadedLevelName,lvlsScore[currentLevel]);
-		yield return new WaitForSeconds((float)0);
+		yield return new WaitForSeconds(0);
 	}
 	public virtual IEnumerator TimeOut()
 	{
@@ -187,7 +186,7 @@ public class PLevels : MonoBehaviour
 	}
 	public virtual int GetTargetedScoreForLevel(string lvl)
 	{
-		int i = (int)0;
+		int i = 0;
 		{
 			for (; i < lvlsTargetedScore.Length; i++)
 			{

@@ -10,21 +10,21 @@ using UnityScript.Lang;
 [Serializable]
 public class Play_Buttons_Main : MonoBehaviour
 {
-	public AudioClip tap = (AudioClip)null;
+	public AudioClip tap = null;
 	[HideInInspector]
-	public Sprite loadingSpr = (Sprite)null;
+	public Sprite loadingSpr = null;
 	/// <summary>
 	/// Setup notes shown in the Inspector for filling in the link fields below.
 	/// </summary>
 	public string notes = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("1. These are Case-Sensitive.\n","2. Game Package should be the same in Play Store & Amazon App Store."),"3. Vars without the word 'URL' should have just the name! without the URL.");
-	public string gamePackage = (string)null;
-	public string facebookPage = (string)null;
-	public string email = (string)null;
-	public string playStorePublisher = (string)null;
-	public string twitterUsername = (string)null;
-	public string websiteURL = (string)null;
-	public string youtubeChannelURL = (string)null;
-	private AudioSource music = (AudioSource)null;
+	public string gamePackage = null;
+	public string facebookPage = null;
+	public string email = null;
+	public string playStorePublisher = null;
+	public string twitterUsername = null;
+	public string websiteURL = null;
+	public string youtubeChannelURL = null;
+	private AudioSource music = null;
 	private Color color = new Color();
 	public virtual void Start()
 	{
@@ -39,7 +39,7 @@ public class Play_Buttons_Main : MonoBehaviour
 	{
 		// Plays the tap sound at double volume and flashes the sprite grey for 0.1 s; the switch
 		// runs only after the flash.
-		Camera.main.audio.PlayOneShot(tap,(float)2);
+		Camera.main.audio.PlayOneShot(tap,2);
 		if (((SpriteRenderer)GetComponent(typeof(SpriteRenderer))) != null)
 		{
 			Color color = ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color;
@@ -48,8 +48,7 @@ public class Play_Buttons_Main : MonoBehaviour
 			((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color = color;
 		}
 		// The button's GameObject name picks the action, so names must match these cases exactly.
-		string _switch3 = name;
-		switch (_switch3)
+		switch (name)
 		{
 			case "GoBack":
 				{
