@@ -38,7 +38,7 @@ public class CorrectPath : MonoBehaviour
 		// Spawns a random ship every 1.65 to 3 seconds for as long as the coroutine runs.
 		while (true)
 		{
-			Transform ship = (Transform) Instantiate(ships[UnityEngine.Random.Range(0, ships.Length)], new Vector3(-5, 8, -0.1f), Quaternion.identity);
+			Instantiate(ships[UnityEngine.Random.Range(0, ships.Length)], new Vector3(-5, 8, -0.1f), Quaternion.identity);
 			yield return new WaitForSeconds(UnityEngine.Random.Range(1.65f, 3));
 		}
 	}

@@ -19,7 +19,7 @@ public class CorrectPath_Ship : MonoBehaviour
 
     public virtual void Start()
     {
-        this.dir = new Vector3(0f, (0f - this.speed), 0f);
+        this.dir = new Vector3(0f, -this.speed, 0f);
         // Colour is the name after its first four characters with any "(Clone)" suffix removed, so
         // it must match the gate suffix after "Trig_".
         this.myColor = this.name.Replace("(Clone)", string.Empty).Substring(4);
@@ -39,7 +39,7 @@ public class CorrectPath_Ship : MonoBehaviour
         else if (other.name == "wArc_BR")
             this.dir = new Vector3(0f, (this.speed), 0f);
         else if (other.name == "wArc_TR")
-            this.dir = new Vector3(0f, (0f - this.speed), 0f);
+            this.dir = new Vector3(0f, -this.speed, 0f);
         if (other.name.Contains("Trig"))
         {
             // The "|noWait" suffix is passed along with the result; the score update runs as its

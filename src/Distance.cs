@@ -51,7 +51,7 @@ public class Distance : MonoBehaviour
         // The integer overload is used, so the start position is a whole number from 0 to 1999.
         this.pos1 = Random.Range(0, 2000);
         this.dist = (this.dist / 10) * 10;
-        ((Animator)(this.sceneCut.GetComponent(typeof(Animator)))).SetInteger("Show", 0);
+        this.sceneCut.SetInteger("Show", 0);
         yield return new WaitForSeconds(0.33f);
         ((Animator)(this.scene.GetComponent(typeof(Animator)))).SetInteger("Animate", 1);
         ((Animator)(this.scene.Find("Tom/Tom").GetComponent(typeof(Animator)))).enabled = true;
@@ -135,7 +135,7 @@ public class Distance : MonoBehaviour
         for (i = 0; i < 3; i++)
             ((TextMesh)(this.choices.Find("Choice_" + (i + 1)).GetComponent(typeof(TextMesh)))).text = (null);
         this.move = false;
-        ((Animator)(this.sceneCut.GetComponent(typeof(Animator)))).SetInteger("Show", 1);
+        this.sceneCut.SetInteger("Show", 1);
         yield return new WaitForSeconds(0.33f);
         Camera.main.audio.PlayOneShot(((GameCompleted)(GameObject.Find("GameCompleted").GetComponent(typeof(GameCompleted)))).trainingClick);
         ((Animator)(this.scene.GetComponent(typeof(Animator)))).SetInteger("Animate", 0);

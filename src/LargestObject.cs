@@ -104,14 +104,12 @@ public class LargestObject : MonoBehaviour
         // A tapped color with no live shape is ignored and not scored.
         if (k == -1) yield break;
         StartCoroutine(DestroyObject(instances[k] as GameObject,correct));
-        float a = 0.5f;
         Color c = (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
-        c.a = a;
+        c.a = 0.5f;
         (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = c;
         yield return new WaitForSeconds(0.05f);
-        a = 1;
         Color c1 = (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color;
-        c1.a = a;
+        c1.a = 1;
         (GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).color = c1;
     }
     

@@ -146,36 +146,36 @@ public class Memory1
         closerDocks.Clear();
         // Interior tiles have all four neighbours. The branches after it drop the neighbours that
         // would fall off the corners and edges.
-        if (true == ((IList)new int[]{7, 8, 9, 12, 13, 14, 17, 18, 19}).Contains(dockIndex)) {
+        if (((IList)new int[]{7, 8, 9, 12, 13, 14, 17, 18, 19}).Contains(dockIndex)) {
             closerDocks.Push(docks[dockIndex - 1 - 5]);
             closerDocks.Push(docks[dockIndex - 1 - 1]);
             closerDocks.Push(docks[dockIndex - 1 + 1]);
             closerDocks.Push(docks[dockIndex - 1 + 5]);
-        } else if (true == (dockIndex == 1)) {
+        } else if (dockIndex == 1) {
             closerDocks.Push(docks[dockIndex - 1 + 1]);
             closerDocks.Push(docks[dockIndex - 1 + 5]);
-        } else if (true == (dockIndex == 5)) {
+        } else if (dockIndex == 5) {
             closerDocks.Push(docks[dockIndex - 1 - 1]);
             closerDocks.Push(docks[dockIndex - 1 + 5]);
-        } else if (true == (dockIndex == 21)) {
+        } else if (dockIndex == 21) {
             closerDocks.Push(docks[dockIndex - 1 - 5]);
             closerDocks.Push(docks[dockIndex - 1 + 1]);
-        } else if (true == (dockIndex == 25)) {
+        } else if (dockIndex == 25) {
             closerDocks.Push(docks[dockIndex - 1 - 5]);
             closerDocks.Push(docks[dockIndex - 1 - 1]);
-        } else if (true == ((IList)new int[]{2, 3, 4}).Contains(dockIndex)) {
+        } else if (((IList)new int[]{2, 3, 4}).Contains(dockIndex)) {
             closerDocks.Push(docks[dockIndex - 1 - 1]);
             closerDocks.Push(docks[dockIndex - 1 + 1]);
             closerDocks.Push(docks[dockIndex - 1 + 5]);
-        } else if (true == ((IList)new int[]{22, 23, 24}).Contains(dockIndex)) {
+        } else if (((IList)new int[]{22, 23, 24}).Contains(dockIndex)) {
             closerDocks.Push(docks[dockIndex - 1 - 5]);
             closerDocks.Push(docks[dockIndex - 1 - 1]);
             closerDocks.Push(docks[dockIndex - 1 + 1]);
-        } else if (true == ((IList)new int[]{6, 11, 16}).Contains(dockIndex)) {
+        } else if (((IList)new int[]{6, 11, 16}).Contains(dockIndex)) {
             closerDocks.Push(docks[dockIndex - 1 - 5]);
             closerDocks.Push(docks[dockIndex - 1 + 1]);
             closerDocks.Push(docks[dockIndex - 1 + 5]);
-        } else if (true == ((IList)new int[]{10, 15, 20}).Contains(dockIndex)) {
+        } else if (((IList)new int[]{10, 15, 20}).Contains(dockIndex)) {
             closerDocks.Push(docks[dockIndex - 1 - 5]);
             closerDocks.Push(docks[dockIndex - 1 - 1]);
             closerDocks.Push(docks[dockIndex - 1 + 5]);

@@ -144,9 +144,8 @@ public class Order : MonoBehaviour
 		}
 		
 		// The background widens by 0.47 per shape, e.g. r = 3 gives an x scale of 1.41.
-		float Bx = (float)r * 0.47f;
 		Vector3 chScale = choices.Find("Choices_BG").localScale;
-		chScale.x = Bx;
+		chScale.x = r * 0.47f;
 		
 		choices.Find("Choices_BG").localScale = chScale;
 	}
