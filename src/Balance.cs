@@ -75,9 +75,9 @@ public class Balance : MonoBehaviour
 		else if (cases[2])
 		{
 			balance[1].Find("Balance").GetComponent<SpriteRenderer>().sprite = balanceEqu;
-			float lighestsY = balance[1].Find("Balance/Lightest").position.y;
+			float lightestY = balance[1].Find("Balance/Lightest").position.y;
 			Vector3 heaviestPos = balance[1].Find("Balance/Heaviest").position;
-			heaviestPos.y = lighestsY;
+			heaviestPos.y = lightestY;
 			balance[1].Find("Balance/Heaviest").position = heaviestPos;
 			SetBalance(1, 2, 3, false, false, false, false);
 		}
@@ -97,9 +97,9 @@ public class Balance : MonoBehaviour
 		{
 			balance[side[1]].Find("Balance").GetComponent<SpriteRenderer>().sprite = balanceEqu;
 			// The side balance's heaviest pan is levelled with its own lightest pan.
-			float lighestsY = balance[side[1]].Find("Balance/Lightest").position.y;
+			float lightestY = balance[side[1]].Find("Balance/Lightest").position.y;
 			Vector3 heaviestPos = balance[side[1]].Find("Balance/Heaviest").position;
-			heaviestPos.y = lighestsY;
+			heaviestPos.y = lightestY;
 			balance[side[1]].Find("Balance/Heaviest").position = heaviestPos;
 			SetBalance(side[0], 1, 1, false, false, false, false);
 			SetBalance(side[1], 1, 1, false, false, true, false);

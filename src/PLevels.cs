@@ -24,7 +24,7 @@ public class PLevels : MonoBehaviour
 	private SpriteRenderer bg = null;
 	private bool state = false;
 	private bool timing = false;
-	private float lvlStarTime = 0;
+	private float lvlStartTime = 0;
 	private int lvlScoreInc = 0;
 	private string[] levelsNames;
 	private int[] lvlsTargetedScore;
@@ -53,7 +53,7 @@ public class PLevels : MonoBehaviour
 				// Remaining whole seconds of the level, counting from one second past the start so
 				// the display starts at levelsTiming. E.g. start 100.0, timing 60, now 130.4 gives
 				// 30.
-				t = (int)((lvlStarTime + levelsTiming + 1) - Time.time);
+				t = (int)((lvlStartTime + levelsTiming + 1) - Time.time);
 				time.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(t,string.Empty);
 				// Fires every frame while ten seconds or less remain; TimeOut guards itself so
 				// only one pulse runs at a time.
@@ -73,7 +73,7 @@ public class PLevels : MonoBehaviour
 	{
 		if (!training)
 		{
-			lvlStarTime = Time.time;
+			lvlStartTime = Time.time;
 			// Only primes t above zero so Update's first pass runs; Update overwrites it with the
 			// real remaining time.
 			t = (int)(Time.time + levelsTiming);
